@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using SkeletonAnimationExample;
 
 /// <summary>
 /// Tapping the cupcake feeds the customer with the most time left and resets that customer's timer.

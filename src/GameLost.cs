@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using DG.Tweening.Plugins.Options;
 using Facebook.Unity;
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-public class LoadingAnimation : MonoBehaviour
+public partial class LoadingAnimation : MonoBehaviour
 {
     [SerializeField]
     private GameObject disk;
@@ -74,6 +74,11 @@ public class LoadingAnimation : MonoBehaviour
     {
         SoundManager.PlaySound(this.gameObject, "Music/loading_screen");
         transform.position = Vector3.zero;
+        // MoveFrom snaps the object 800 units lower and tweens it back to where it is now, so the
+        // current localPosition is the resting place.
+        iTween.MoveFrom(gameObject, iTween.Hash("y", gameObject.transform.localPosition.y-800, 
+                                                "easeType", iTween.EaseType.easeOutBack, 
+                                                "time", 0.7f));
         iTween.MoveFrom(disk, iTween.Hash("x", -1000, "time", .4f, "islocal", true));
         for (int i = 0; i < item.Count; i++)
         {

@@ -14,9 +14,9 @@ public class RewardPopUp : MonoBehaviour
         intance = this;
         LeanTween.scale(gameObject, Vector3.one, 0.2f).setUseEstimatedTime(true).setEase(LeanTweenType.easeOutBack);
         SoundManager.instance.SoundButtonClick();
-        // The coin or gem choice is read from FreeCoinGem on each enable, so Start only repeats it
+        // The coin or gem choice is read from GameConstan on each enable, so Start only repeats it
         // for the first showing.
-        isCoin = FreeCoinGem.coinChoose;
+        isCoin = GameConstan.coinChoose;
         textNumber.text = numberReward + "";
         if (isCoin)
         {

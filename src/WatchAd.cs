@@ -56,7 +56,7 @@ public class WatchAd : MonoBehaviour {
 		GameConstan.isGemReward = true;
 		GameConstan.isHeartReward = false;
 		this.gameObject.SetActive(false);
-		watchVideoForEarn.isGem = true;
+		RewardPopUp.isGemVideo = true;
 		ReWardPopUp.SetActive(true);
 		GameConstan.Earn1GemVideo=true;
 		// Hides the button's image and disables clicks so the reward cannot be claimed twice from

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HeartAnimationControl : MonoBehaviour {
+
+	public static bool isHeartAnimation;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RatingManager : MonoBehaviour {
+
+	public static bool showRateStand;
+}

@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// Each test plays on a fresh data folder, started from the menu as the player starts it.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string Data = Path.Combine(Path.GetTempPath(), "hkc-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Player.Start(Data);
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Directory.Delete(Data, true);
+	}
+}
