@@ -89,7 +89,7 @@ public static class Build
 					f.SetValue(c, Obj(f.Name, c.gameObject).transform);
 				else if (f.FieldType == typeof(Sprite))
 					f.SetValue(c, Resources.Load<Sprite>(f.Name));
-				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || f.FieldType.Namespace == "UnityEngine.UI")
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || f.FieldType.Namespace == "UnityEngine.UI" && !f.FieldType.IsArray)
 					f.SetValue(c, Obj(f.Name, c.gameObject).AddComponent(f.FieldType));
 			}
 		}

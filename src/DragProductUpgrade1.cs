@@ -91,7 +91,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			// defaults.
 			if(!PlayerPrefs.HasKey("Pan1Up")) 
 			{
-				PlayerPrefs.SetInt("PanUp1",GameSetting.Round_Pan_Num);
+				PlayerPrefs.SetInt("Pan1Up",GameSetting.Round_Pan_Num);
 			}
 			else GameSetting.Round_Pan_Num=PlayerPrefs.GetInt("Pan1Up");
 			// Markers add up: for level 2, markers 0 and 1 are on and marker 2 is off. Level 0
@@ -227,7 +227,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			}
 			break;
 		case Product_Type1.Burrito:
-			if(!PlayerPrefs.HasKey("BurritoUp")) PlayerPrefs.SetInt("BurritoUp",GameSetting.BurgerUp);
+			if(!PlayerPrefs.HasKey("BurritoUp")) PlayerPrefs.SetInt("BurritoUp",GameSetting.BurritoUp);
 			else GameSetting.BurritoUp=PlayerPrefs.GetInt("BurritoUp");
 			for(int i=0;i<3;i++)
 			{
@@ -261,7 +261,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			break;
 		case Product_Type1.Taco:
 			if(!PlayerPrefs.HasKey("TacoUp")) PlayerPrefs.SetInt("TacoUp",GameSetting.TacoUp);
-			else GameSetting.HotdogUp=PlayerPrefs.GetInt("TacoUp");
+			else GameSetting.TacoUp=PlayerPrefs.GetInt("TacoUp");
 			for(int i=0;i<3;i++)
 			{
 				if(i<=(GameSetting.TacoUp-1)) TacoLv[i].SetActive(true);
@@ -292,16 +292,16 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			break;
 		case Product_Type1.Meat:
 			if(!PlayerPrefs.HasKey("Meat2Up")) PlayerPrefs.SetInt("Meat2Up",GameSetting.Meat2Up);
-			else GameSetting.MeatUp=PlayerPrefs.GetInt("Meat2Up");
+			else GameSetting.Meat2Up=PlayerPrefs.GetInt("Meat2Up");
 			for(int i=0;i<3;i++)
 			{
-				if(i==(GameSetting.MeatUp-1)) MeatLv[i].SetActive(true);
+				if(i==(GameSetting.Meat2Up-1)) MeatLv[i].SetActive(true);
 				else MeatLv[i].SetActive(false);
 			}
-			if(GameSetting.MeatUp<3)
+			if(GameSetting.Meat2Up<3)
 			{
 				
-				LoadInfo(idProduct,GameSetting.MeatUp+1);
+				LoadInfo(idProduct,GameSetting.Meat2Up+1);
 				if(priceGem>0)
 				{
 					txtPriceCoin.text=price.ToString();
@@ -324,15 +324,15 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			break;
 		case Product_Type1.Cheese:
 			if(!PlayerPrefs.HasKey("Cheese2Up")) PlayerPrefs.SetInt("Cheese2Up",GameSetting.Cheese2Up);
-			else GameSetting.CheeseUp=PlayerPrefs.GetInt("Cheese2Up");
+			else GameSetting.Cheese2Up=PlayerPrefs.GetInt("Cheese2Up");
 			for(int i=0;i<3;i++)
 			{
-				if(i==(GameSetting.CheeseUp-1)) CheeseLv[i].SetActive(true);
+				if(i==(GameSetting.Cheese2Up-1)) CheeseLv[i].SetActive(true);
 				else CheeseLv[i].SetActive(false);
 			}
-			if(GameSetting.CheeseUp<3)
+			if(GameSetting.Cheese2Up<3)
 			{
-				LoadInfo(idProduct,GameSetting.CheeseUp+1);
+				LoadInfo(idProduct,GameSetting.Cheese2Up+1);
 				if(priceGem>0)
 				{
 					txtPriceCoin.text=price.ToString();

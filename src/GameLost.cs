@@ -61,6 +61,7 @@ public class GameLost : MonoBehaviour {
 		// A missing key reads as 0, so the first loss stores 1.
 		indextGameLost =PlayerPrefs.GetInt(GameConstan.KEY_INDEX_GAME_LOST)+1;
 		PlayerPrefs.SetInt(GameConstan.KEY_INDEX_GAME_LOST,indextGameLost);
+		PlayerController.Mission(GameConstan.Mission_No6, 1);
 		PlayerPrefs.Save();
 		// Gets losses plus wins, read back from PlayerPrefs after the new count is saved, so this
 		// loss is already included.

@@ -60,7 +60,7 @@ public class GameSetting : MonoBehaviour {
 
 	public static int Current_Coins = 0, Current_XP = 0, Current_Heart=0, Current_Gems = 0;
 	public static int NUM_FOOD =0;
-	public static List<string> localPriceArray = new List<string>();
+	public static List<string> localPriceArray = new List<string>(new string[11]);
 	public static Dictionary<string, object> parameters = new Dictionary<string, object>();
 	// Speed for customer
 	public static float[] ListTimeCus;

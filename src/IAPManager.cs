@@ -46,7 +46,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 		this.arrayPriceText[2].text = GameSetting.localPriceArray[5];
 		this.arrayPriceText[3].text = GameSetting.localPriceArray[6];
 		this.arrayPriceText[4].text = GameSetting.localPriceArray[7];
-		this.arrayPriceText[5].text = GameSetting.localPriceArray[7];
+		this.arrayPriceText[5].text = GameSetting.localPriceArray[8];
 	}
 
 
@@ -259,6 +259,9 @@ public class IAPManager : MonoBehaviour, IStoreListener
 			}
 
 		}
+		GameSetting.IAP_Currency = _Currency;
+		for (int i = 0; i < 7; ++i)
+			GameSetting.localPriceArray [3 + i] = localPriceArray [i];
 		for (int i = 0; i < 6; ++i) {
 			this.arrayCurrencyText [i].text = this._Currency;
 		}

@@ -288,6 +288,9 @@ public class IAPManagerBuyLife : MonoBehaviour, IStoreListener
 			}
 
 		}
+		GameSetting.IAP_Currency = _Currency;
+		GameSetting.localPriceArray [10] = localPriceArray [0];
+		GameSetting.localPriceArray [9] = localPriceArray [1];
 
 
 		if (lifeCurrency) {

@@ -31,6 +31,10 @@ public class LoadData : MonoBehaviour
     void Start()
     {
         instance = this;
+        int levelReached = PlayerPrefsX.GetInt("Levels", 1);
+        if (levelReached >= GameConstan.levelOpenBoost1) PlayerPrefs.SetInt("startBoost1", 1);
+        if (levelReached >= GameConstan.levelOpenBoost2) PlayerPrefs.SetInt("startBoost2", 1);
+        if (levelReached >= GameConstan.levelOpenBoost3) PlayerPrefs.SetInt("startBoost3", 1);
 
 		// The one-time openNewLevel flag places a star marker on the newest unlocked level, but
 		// never on level 2. Levels must be at least 1 for the index to stay valid.
@@ -51,7 +55,7 @@ public class LoadData : MonoBehaviour
             int value = 0;
             // Level i+1 is unlocked when it is no higher than the highest level saved in Levels
             // (default 1).
-            if (i + 1 > PlayerPrefsX.GetInt("Levels", 1))
+            if (i + 1 > PlayerPrefsX.GetInt("Levels", 1) && !GameSetting.unlock_aLl_level)
             {
                 value = 0;
             }

@@ -24,6 +24,10 @@ public class MenuController : MonoBehaviour {
 	}
 	void Awake()
 	{
+		if (!GameSetting.isCompleteDownloadPlist) {
+			PlayerPrefs.SetString (GameConstan.KEY_CONTENT_PLIST, new WWW (PlayerPrefs.GetString (GameConstan.PATH_PLIST, GameConstan.LINK_PLIST)).text);
+			GameSetting.isCompleteDownloadPlist = true;
+		}
 		AdsController.instance.AdMobLoadInter (AdsController.AdLocation.Pause);
 	}
 
@@ -212,10 +216,10 @@ public class MenuController : MonoBehaviour {
 		if (statusBtnUnlockAllLevel) 
 		{
 			nameBtnUnlockAll.text="Unlock All Level";
-			GameSetting.unlock_aLl_level = true;
+			GameSetting.unlock_aLl_level = false;
 		} else {
 			nameBtnUnlockAll.text="Close All Level";
-			GameSetting.unlock_aLl_level = false;
+			GameSetting.unlock_aLl_level = true;
 		}
 	}
 	public void cancelButton()

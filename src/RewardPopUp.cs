@@ -52,7 +52,7 @@ public class RewardPopUp : MonoBehaviour
         // cleared so it fires once.
         if (isGemVideo)
         {
-            GameConstan.ClosePupupRewardAdsFreeMenu = true;
+            GameConstan.ClosePopupEarn1GemVideo = true;
             isGemVideo = false;
         }
         // The reward is granted on close, not on display, so destroying the popup another way

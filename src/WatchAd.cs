@@ -57,6 +57,8 @@ public class WatchAd : MonoBehaviour {
 		GameConstan.isHeartReward = false;
 		this.gameObject.SetActive(false);
 		RewardPopUp.isGemVideo = true;
+		RewardPopUp.numberReward = int.Parse (GameSetting.getValueFromKeyInPlist (GameConstan.numberGemReward));
+		GameConstan.coinChoose = false;
 		ReWardPopUp.SetActive(true);
 		GameConstan.Earn1GemVideo=true;
 		// Hides the button's image and disables clicks so the reward cannot be claimed twice from

@@ -12,6 +12,7 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		Fresh.Reset();
 		Player.Start(Data);
 	}
 

@@ -176,7 +176,9 @@ namespace UnityEngine
 			if (m == null) return false;
 			try
 			{
-				var r = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
+				var p = m.GetParameters();
+				if (p.Length == 1 && arg is IConvertible && !p[0].ParameterType.IsInstanceOfType(arg) && p[0].ParameterType.IsPrimitive) arg = Convert.ChangeType(arg, p[0].ParameterType);
+				var r = m.Invoke(mb, p.Length == 1 ? new[] { arg } : null);
 				if (r is IEnumerator e) mb.StartCoroutine(e);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
