@@ -136,7 +136,14 @@ public static partial class Scenes
 			}
 			return root;
 		});
-		Engine.RegisterPrefab("Prefab/starUpgrade", () => Build.Add<Image>(Build.Obj("starUpgrade")).gameObject);
+		Engine.RegisterPrefab("Prefab/starUpgrade", () =>
+		{
+			var star = Build.Obj("starUpgrade");
+			Build.Add<Image>(star);
+			Build.Add<AudioSource>(star);
+			Build.Add<EffectUpgrade>(star);
+			return star;
+		});
 		Engine.RegisterPrefab("Prefab/CommingSoon", () =>
 		{
 			var root = Build.Obj("CommingSoon");

@@ -49,7 +49,8 @@ public static partial class Scenes
 
 		var goal = Build.Obj("GoalPopup", canvas);
 		Build.Blanks(Build.Add<GoalPopup>(goal));
-		var mission = Build.Obj("Mission", canvas, false);
+		var mission = Build.Obj("Missions", canvas, false);
+		Build.Add<MisionManage>(mission, "_misson", Resources.Load("Prefab/Mission"), "_Grid", Build.Obj("List", mission).transform);
 		Build.Button(mission, "btnClose", manage.QuitMission);
 		var top = Build.Obj("TopBar", canvas);
 		var bar = Build.Add<TopBar>(top, "goldPopup", goal, "misson", mission);

@@ -48,8 +48,8 @@ public class RewardPopUp : MonoBehaviour
     }
     public void ClosedPopup()
     {
-        // After a gem video reward the free-rewards menu is told the popup closed, and the flag is
-        // cleared so it fires once.
+        // After a gem video reward the map's top bar is told the popup closed (it starts the 5 minute
+        // wait), and the flag is cleared so it fires once.
         if (isGemVideo)
         {
             GameConstan.ClosePopupEarn1GemVideo = true;
@@ -68,7 +68,7 @@ public class RewardPopUp : MonoBehaviour
         // Set on every close, whichever reward was shown.
         PlayerPrefs.SetInt("isReward5GemFB",1);
 		LeanTween.scale(gameObject, Vector3.zero, 0.2f).setUseEstimatedTime(true).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
-			Destroy (gameObject);
+			gameObject.SetActive (false);
 		});
         SoundManager.instance.Sound_CollectGem();
         // The listener volume may have been muted during the ad, so it is restored here.

@@ -167,7 +167,7 @@ public class TopBarMap : MonoBehaviour {
 	
 	void Update() {
 		if(GameManage._isClaim) {
-			GameSetting.PlayerCoins = PlayerPrefs.GetInt("PlayerCoins");
+			GameSetting.PlayerCoins = GameConstan.GetCoin();
 			txtCoins.text = GameSetting.PlayerCoins.ToString();
 			txtGems.text = GameConstan.GetGem().ToString();
 		}
