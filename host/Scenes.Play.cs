@@ -115,7 +115,7 @@ public static partial class Scenes
 	{
 		var root = Build.Obj("Tutorial", canvas);
 		var steps = Enumerable.Range(0, 26).Select(i => Build.Obj("Tutorial" + i, root, false)).ToArray();
-		var tutorial = Build.Add<TutorialController>(root, "Tutorial", steps, "handB5", Build.Obj("handB5", root), "starAnim", Build.Obj("starAnim", root));
+		var tutorial = Build.Add<TutorialController>(root, "Tutorial", steps, "handB5", Build.Obj("handB5", root, false), "starAnim", Build.Obj("starAnim", root, false));
 		Build.Obj("btnPanT1", steps[2]);
 		Build.Text(Build.Obj("Image", steps[2]), "Text");
 		Build.Obj("Image", Build.Obj("hand", steps[2]), false);
@@ -156,7 +156,10 @@ public static partial class Scenes
 	static GameObject PlayGameLost(GameObject canvas)
 	{
 		var go = Build.Obj("GameLost", canvas, false);
-		var lost = Build.Add<GameLost>(go, "audio", go, "iconTypeError", PlayImage(go, "iconTypeError"), "iconTypeLv", PlayImage(go, "iconTypeLv"));
+		// typeError holds the broken rule's icon and its marker.
+		var type = Build.Obj("typeError", go);
+		var lost = Build.Add<GameLost>(go, "audio", go, "iconTypeLv", PlayImage(go, "iconTypeLv"), "typeError", type, "iconTypeError", PlayImage(type, "iconTypeError"),
+			"notErro", Build.Obj("notErro", type), "isError", Build.Obj("isError", type), "heart", Build.Obj("heart", go, false));
 		var again = Build.Button(go, "btnAgain", lost.Replay).gameObject;
 		var back = Build.Button(go, "btnBackMap", lost.BackMap).gameObject;
 		var upgrade = Build.Button(go, "btnUpgrade", lost.UpgradeScene).gameObject;

@@ -148,7 +148,7 @@ public class DragButton : MonoBehaviour, IPointerDownHandler {
 		if (i < 0)
 			return;
 		food[i].gameObject.SetActive (true);
-		food[i].sprite = Resources.Load<Sprite> ("Upgrade/Up" + (key == "Meat" ? GameSetting.MeatUp : GameSetting.SausageUp) + "/" + key.ToLower ());
+		food[i].sprite = Resources.Load<Sprite> (key.ToLower ());
 		GameObject smoke = Instantiate (Resources.Load ("cookingSmoke") as GameObject);
 		smoke.transform.SetParent (food[i].transform);
 		smoke.transform.localPosition = Vector3.zero;

@@ -7,22 +7,25 @@ using Object = UnityEngine.Object;
 
 public class PlayTests : GameTest
 {
-	public PlayTests()
-	{
-		Fresh.Start(Data);
-		var err = new System.IO.StreamWriter("/tmp/err-" + GetType().Name + ".txt", true) { AutoFlush = true };
-		Console.SetError(err);
-	}
-
-	// Opens the level's panel on the map and plays it.
+	// Opens the level's panel on the map (from the menu first) and plays it.
 	static void Play(int level)
 	{
-		PlayerPrefs.SetInt("Levels", level);
-		Fresh.ToMap();
+		if (Engine.SceneIndex == 1)
+		{
+			PlayerPrefs.SetInt("Levels", Math.Max(level, PlayerPrefs.GetInt("Levels", 1)));
+			Fresh.ToMap();
+		}
 		Player.Tap("Grid/Level" + level);
 		Player.Wait(1);
 		Player.Tap("btnPlay");
 		Player.Wait(3.5f);
+	}
+
+	// The upgrades saved by an earlier session are read when the game starts.
+	void Restart()
+	{
+		PlayerPrefs.Save();
+		Fresh.Start(Data);
 	}
 
 	static void WaitFor(Func<bool> done, float seconds = 60)
@@ -47,28 +50,75 @@ public class PlayTests : GameTest
 		return customer._target.GetComponent<ListOrder>().idFood;
 	}
 
+	static long Mission(string data, string word)
+	{
+		return (long)Fresh.Sql(data, "select CUR_RESULT from MISSION where CONTENT like '%" + word + "%'");
+	}
+
 	static string PathOf(Component c)
 	{
 		return Player.PathOf(c.gameObject);
 	}
 
-	// Makes a dish of restaurant 1 on the first pan and dish and serves it: a burger with its toppings, a hot dog, a coke.
+	// Plays the level with boosts picked on its panel, each boost's slot opened and one charge of it bought before.
+	static void PlayWithBoosts(int level, params string[] boosts)
+	{
+		foreach (var boost in boosts)
+		{
+			int slot = Array.IndexOf(new[] { "NotFire", "DoubleCoin", "FastCook" }, boost) + 1;
+			PlayerPrefs.SetInt("startBoost" + slot, 1);
+			PlayerPrefs.SetInt("TutorialBoost" + slot, 1);
+			PlayerPrefs.SetInt("number" + boost, 1);
+		}
+		PlayerPrefs.SetInt("Levels", level);
+		Fresh.ToMap();
+		Player.Tap("Grid/Level" + level);
+		Player.Wait(1);
+		foreach (var boost in boosts)
+			Player.Tap(boost + "/itemBoost");
+		Play(level);
+	}
+
+	// Makes a plain burger on the first dish.
+	static void MakeBurger()
+	{
+		Player.Tap("Kitchen/BurgerBun");
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(7.1f);
+		Player.Tap("Kitchen/RoundPan0");
+	}
+
+	// Makes a dish of restaurant 1 on the first pan, dish, glass or basket and serves it.
 	static void Serve(PlayerController customer, int id)
 	{
-		if (id == 8)
+		string dish = id == 8 ? "Kitchen/Coke1" : id == 9 ? "Fryer/Fries0" : id <= 4 ? "Kitchen/BurgerDish0" : "Kitchen/HotdogDish0";
+		if (id == 9)
+			Player.Tap("Fryer/Machine");
+		if (id < 8)
 		{
-			WaitFor(() => Player.Find("Coke1/Glass").activeSelf);
-			Player.Drag("Kitchen/Coke1", PathOf(customer));
-			return;
+			bool burger = id <= 4;
+			Player.Tap(burger ? "Kitchen/BurgerBun" : "Kitchen/HotdogBun");
+			Player.Tap(burger ? "Kitchen/Meat" : "Kitchen/Sausage");
+			var pan = Player.Find(burger ? "Kitchen/RoundPan0" : "Kitchen/SquarePan0").GetComponent<DragButton>();
+			WaitFor(() => pan.MeatCompletel);
+			Player.Tap(PathOf(pan));
+			foreach (var topping in burger ? new[] { "Lettuce", "Cheese", "Tomato" }.Take(id - 1) : new[] { "Ketchup" }.Take(id - 5))
+				Player.Tap("Kitchen/" + topping);
 		}
-		bool burger = id <= 4;
-		Player.Tap(burger ? "Kitchen/BurgerBun" : "Kitchen/HotdogBun");
-		Player.Tap(burger ? "Kitchen/Meat" : "Kitchen/Sausage");
-		Player.Wait(7.1f);
-		Player.Tap(burger ? "Kitchen/RoundPan0" : "Kitchen/SquarePan0");
-		foreach (var topping in new[] { "Lettuce", "Cheese", "Tomato" }.Take(burger ? id - 1 : 0).Concat(id == 6 ? new[] { "Ketchup" } : new string[0]))
-			Player.Tap("Kitchen/" + topping);
-		Player.Drag(burger ? "Kitchen/BurgerDish0" : "Kitchen/HotdogDish0", PathOf(customer));
+		WaitFor(() => Player.Find(dish).GetComponent<DragOderFood>().idFood == id);
+		Player.Drag(dish, PathOf(customer));
+	}
+
+	// Serves every dish of the next customers and collects what they pay.
+	static void ServeAll(int customers)
+	{
+		for (int n = 0; n < customers; n++)
+		{
+			var customer = Customer();
+			foreach (int id in Order(customer).ToArray())
+				Serve(customer, id);
+			Player.Tap(PathOf(customer._target) + "/Coin");
+		}
 	}
 
 	[Fact]
@@ -82,10 +132,7 @@ public class PlayTests : GameTest
 		Assert.Equal("Order/food" + id, customer.menuOrder.listFood[0].sprite.name);
 
 		// The dish it did not order goes back.
-		Player.Tap("Kitchen/BurgerBun");
-		Player.Tap("Kitchen/Meat");
-		Player.Wait(7.1f);
-		Player.Tap("Kitchen/RoundPan0");
+		MakeBurger();
 		var wrong = id == 1 ? "Kitchen/Coke1" : "Kitchen/BurgerDish0";
 		WaitFor(() => Player.Find("Coke1/Glass").activeSelf);
 		var at = Player.Find(wrong).transform.position;
@@ -104,6 +151,332 @@ public class PlayTests : GameTest
 		Player.Wait(3);
 		Assert.False(customer);
 		Assert.Equal(1, GameManage.num_customer);
+	}
+
+	[Fact]
+	public void UpgradedCookTimesHalveWithFastCookAndPricesDoubleWithDoubleCoin()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayerPrefs.SetInt("TimeMeat", 6);
+		Restart();
+		PlayWithBoosts(1, "DoubleCoin", "FastCook");
+		var customer = Customer();
+		int id = Order(customer)[0];
+		Player.Tap("Kitchen/BurgerBun");
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(2.9f);
+		Assert.False(Player.Find("Kitchen/RoundPan0").GetComponent<DragButton>().MeatCompletel);
+		Player.Wait(0.2f);
+		Assert.True(Player.Find("Kitchen/RoundPan0").GetComponent<DragButton>().MeatCompletel);
+		Player.Tap("Kitchen/RoundPan0");
+		Player.Drag(id == 1 ? "Kitchen/BurgerDish0" : "Kitchen/Coke1", PathOf(customer));
+		Assert.Equal(id == 1 ? "+20" : "+10", Fresh.Text(PathOf(customer._target) + "/Coin/txtCoins"));
+	}
+
+	[Fact]
+	public void ToppingsGoOnInTheirOrderAndTheFryerFillsABasket()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayerPrefs.SetInt("TutorialFry", 1);
+		Play(8);
+		Player.Wait(7);
+		var burger = Player.Find("Kitchen/BurgerDish0").GetComponent<DragOderFood>();
+		var hotdog = Player.Find("Kitchen/HotdogDish0").GetComponent<DragOderFood>();
+		Player.Tap("Kitchen/BurgerBun");
+		Player.Tap("Kitchen/HotdogBun");
+		Player.Tap("Kitchen/Meat");
+		Player.Tap("Kitchen/Sausage");
+		Player.Tap("Fryer/Machine");
+		Player.Wait(7.1f);
+		Player.Tap("Kitchen/RoundPan0");
+		Player.Tap("Kitchen/SquarePan0");
+		Assert.Equal(new[] { 1, 5 }, new[] { burger.idFood, hotdog.idFood });
+		Player.Tap("Kitchen/Cheese");
+		Player.Tap("Kitchen/Tomato");
+		Assert.Equal(1, burger.idFood);
+		Player.Tap("Kitchen/Lettuce");
+		Player.Tap("Kitchen/Cheese");
+		Player.Tap("Kitchen/Tomato");
+		Player.Tap("Kitchen/Ketchup");
+		Assert.Equal(new[] { 4, 6 }, new[] { burger.idFood, hotdog.idFood });
+		Assert.Equal(9, Player.Find("Fryer/Fries0").GetComponent<DragOderFood>().idFood);
+	}
+
+	[Fact]
+	public void CustomersServedWithinTheComboTimeOfEachOtherTip()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		foreach (var key in new[] { "Pan1", "Disk1", "CokeUp" })
+			PlayerPrefs.SetInt(key, 2);
+		Restart();
+		Play(1);
+		Assert.True(Player.Find("Kitchen/RoundPan1").activeSelf);
+		Assert.True(Player.Find("Kitchen/Coke2").activeSelf);
+		var first = Customer();
+		WaitFor(() => Object.FindObjectsOfType<PlayerController>().Count(c => c.menuOrder.gameObject.activeSelf) == 2);
+		var second = Object.FindObjectsOfType<PlayerController>().Single(c => c != first);
+		Player.Tap("Kitchen/BurgerBun");
+		Player.Tap("Kitchen/BurgerBun");
+		Player.Tap("Kitchen/Meat");
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(7.1f);
+		Player.Tap("Kitchen/RoundPan0");
+		Player.Tap("Kitchen/RoundPan1");
+		int dish = 0;
+		foreach (var customer in new[] { first, second })
+		{
+			int id = Order(customer)[0];
+			Player.Drag(id == 1 ? "Kitchen/BurgerDish" + dish : "Coke2/Cup" + dish, PathOf(customer));
+			Assert.Equal("+" + ((id == 1 ? 10 : 5) + dish), Fresh.Text(PathOf(customer._target) + "/Coin/txtCoins"));
+			dish++;
+		}
+		Assert.Equal(1, GameManage.coutCombo);
+		Assert.Equal(1, Mission(Data, "TIPS"));
+	}
+
+	[Fact]
+	public void EveryGoalTypeEndsTheLevelWhenNobodyIsServed()
+	{
+		// Levels 16-30 hold one level of each goal type (isFinish 1-15).
+		PlayerPrefs.SetInt("Levels", 30);
+		for (int level = 16; level <= 30; level++)
+		{
+			PlayerPrefs.SetInt("PlayerHeart", 3);
+			Play(level);
+			int goal = GameSetting.isFinish;
+			string end = new[] { 5, 8, 13, 14 }.Contains(goal) ? "GameLost" : new[] { 2, 6, 7, 8, 10 }.Contains(goal) ? "NeedTimeBuy" : "NeedCusBuy";
+			WaitFor(() => new[] { "GameLost", "NeedTimeBuy", "NeedCusBuy" }.Any(p => Player.Find(p).activeSelf), 300);
+			Assert.True(Player.Find(end).activeSelf, "level " + level);
+			if (end != "GameLost")
+				Player.Tap(end + "/btnNo");
+			Assert.True(Player.Find("GameLost").activeSelf);
+			Player.Tap("GameLost/btnBackMap");
+			Player.Wait(3.5f);
+		}
+	}
+
+	[Fact]
+	public void OnHeartGoalsACustomerServedBeforeItsBarIsHalfEmptyCounts()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayerPrefs.SetInt("TutorialTomato", 1);
+		PlayWithBoosts(7, "FastCook");
+		var first = Customer();
+		Assert.True(first.timeOrder.transform.Find("heart").gameObject.activeSelf);
+		foreach (int id in Order(first).ToArray())
+			Serve(first, id);
+		Assert.Equal(1, GameSetting.Current_Heart);
+		Assert.Equal("1/5", Fresh.Text("TopBar/txtCoins"));
+		var second = Customer();
+		Player.Wait(GameSetting.TIME_CUS / 2f + 0.1f);
+		Assert.False(second.isHeart);
+		foreach (int id in Order(second).ToArray())
+			Serve(second, id);
+		Assert.Equal(1, GameSetting.Current_Heart);
+	}
+
+	[Fact]
+	public void WinningStarsTheLevelOpensTheNextAndAddsTheCoinsAfterTheWinButton()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		ServeAll(3);
+		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
+		int coins = GameSetting.Current_Coins;
+		int stars = coins < 20 ? 1 : coins < 25 ? 2 : 3;
+		Assert.Equal(stars, PlayerPrefs.GetInt("numberStar1"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
+		Assert.Equal(coins, PlayerPrefs.GetInt("highScoreLevel1"));
+		Assert.Equal(0, GameConstan.GetCoin());
+
+		// A pending rate prompt and starter pack come first, one a press.
+		GameManage.instance.hasRate = GameManage.instance.hasStaterPack = true;
+		Player.Wait(3.5f);
+		Player.Tap("btnGreat");
+		Assert.True(Player.Find("Rating(Clone)").activeSelf);
+		Player.Tap("btnGreat");
+		Assert.True(Player.Find("StarterPack(Clone)").activeSelf);
+		Player.Tap("StarterPack(Clone)/btnClose");
+		Assert.Equal(coins, GameConstan.GetCoin());
+		Player.Wait(4);
+		Assert.Equal(2, Engine.SceneIndex);
+		Assert.Equal("MapScreen/" + stars + "star", Player.Find("Grid/Level1/star").GetComponent<Image>().sprite.name);
+		Assert.True(Player.Find("Grid/Level2").GetComponent<DragSelectLevel>().unlock);
+	}
+
+	[Fact]
+	public void OutOfCustomersThreeMoreCostTwoGemsElseTheLevelIsLostForAHeart()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		WaitFor(() => Player.Find("NeedCusBuy").activeSelf, 120);
+		Assert.Equal(3, GameManage.num_customer);
+		Assert.True(PlayerController.hungry);
+		Player.Tap("NeedCusBuy/btnBuy");
+		Assert.True(Player.Find("GemScreen(Clone)").activeSelf);
+		GameConstan.AddGem(7);
+		Player.Tap("NeedCusBuy/btnBuy");
+		Assert.Equal(5, GameConstan.GetGem());
+		Assert.False(Player.Find("NeedCusBuy").activeSelf);
+		Customer();
+		WaitFor(() => Player.Find("NeedCusBuy").activeSelf, 120);
+		Player.Tap("NeedCusBuy/btnNo");
+		Assert.True(Player.Find("GameLost").activeSelf);
+		Assert.Equal(2, GameConstan.GetHeart());
+
+		// With no heart left, Replay offers 5 hearts for 5 gems.
+		PlayerPrefs.SetInt("PlayerHeart", 0);
+		Player.Tap("GameLost/btnAgain");
+		Assert.True(Player.Find("GameLost/BuyHeart").activeSelf);
+		Player.Tap("BuyHeart/btnBuy");
+		Assert.Equal(0, GameConstan.GetGem());
+		Assert.Equal(3, GameConstan.GetHeart());
+		Player.Wait(0.1f);
+		Assert.False(Player.Find("GameLost").activeSelf);
+		Assert.Equal(0, GameManage.num_customer);
+	}
+
+	[Fact]
+	public void OutOfTimeThirtySecondsCostTwoGemsAndALostLevelGoesBackToTheMap()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayerPrefs.SetInt("TutorialTimer", 1);
+		GameConstan.AddGem(2);
+		Play(4);
+		WaitFor(() => Player.Find("NeedTimeBuy").activeSelf, 120);
+		Assert.Empty(Object.FindObjectsOfType<PlayerController>().Where(c => c.menuOrder.gameObject.activeSelf));
+		Player.Tap("NeedTimeBuy/btnBuy");
+		Assert.Equal(0, GameConstan.GetGem());
+		Assert.Equal(30, GameSetting.TIME_LEVEL);
+		WaitFor(() => Player.Find("NeedTimeBuy").activeSelf, 40);
+		Player.Tap("NeedTimeBuy/btnNo");
+		Player.Tap("GameLost/btnBackMap");
+		Player.Wait(3.5f);
+		Assert.Equal(2, Engine.SceneIndex);
+		Assert.Equal(2, GameConstan.GetHeart());
+	}
+
+	[Fact]
+	public void FoodLeftOnThePanBurnsAndTheBinTakesItForThreeCoins()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		var customer = Customer();
+		Serve(customer, Order(customer)[0]);
+		Player.Tap(PathOf(customer._target) + "/Coin");
+		int coins = GameSetting.Current_Coins;
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(7.1f);
+		Assert.True(Player.Find("Kitchen/RoundPan0").GetComponent<DragButton>().MeatCompletel);
+		Player.Wait(7);
+		Assert.True(DragButton.isBurnt);
+		Assert.True(Player.Find("RoundPan0/Meat/burnSmoke(Clone)").activeSelf);
+		Player.Tap("Kitchen/RoundPan0");
+		Assert.Equal(coins - 3, GameSetting.Current_Coins);
+		Assert.False(DragButton.isBurnt);
+		Assert.True(DragButton.ItemsRecycleBin);
+		Assert.False(Player.Find("RoundPan0/Meat").activeSelf);
+
+		Player.Tap("Kitchen/BurgerBun");
+		Player.Drag("Kitchen/BurgerDish0", "Kitchen/RecycleBin");
+		Assert.True(Player.Find("BurgerDish0/Burger").activeSelf);
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(7.1f);
+		Player.Tap("Kitchen/RoundPan0");
+		Player.Drag("Kitchen/BurgerDish0", "Kitchen/RecycleBin");
+		Assert.Equal(Math.Max(0, coins - 6), GameSetting.Current_Coins);
+		Assert.False(Player.Find("BurgerDish0/Burger").activeSelf);
+		Assert.False(Player.Find("GameLost").activeSelf);
+	}
+
+	[Fact]
+	public void LevelsWithoutBurningOrWithoutTheBinAreLostOnIt()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayerPrefs.SetInt("TutorialKetchup", 1);
+		PlayerPrefs.SetInt("TutorialItemBurn", 1);
+		Play(12);
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(14.2f);
+		Assert.False(Player.Find("GameLost").activeSelf);
+		Player.Tap("Kitchen/RoundPan0");
+		Assert.True(Player.Find("GameLost").activeSelf);
+		Assert.True(Player.Find("typeError/isError").activeSelf);
+
+		Player.Tap("GameLost/btnBackMap");
+		Player.Wait(3.5f);
+		Play(6);
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(14.2f);
+		Assert.True(Player.Find("GameLost").activeSelf);
+		Assert.True(Player.Find("typeError/isError").activeSelf);
+	}
+
+	[Fact]
+	public void WithTheNoBurnBoostCookedFoodNeverBurns()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayWithBoosts(1, "NotFire");
+		Assert.Equal(0, GameConstan.GetNumberNotFire());
+		Player.Tap("Kitchen/Meat");
+		Player.Wait(30);
+		Assert.False(DragButton.isBurnt);
+		Assert.True(Player.Find("Kitchen/RoundPan0").GetComponent<DragButton>().MeatCompletel);
+	}
+
+	[Fact]
+	public void PauseHoldsTheLevelTillContinueRestartsItOrLeavesForAHeart()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		Player.Wait(6);
+		Player.Tap("btnPause");
+		Assert.True(Player.Find("PopupPause").activeSelf);
+		var timer = Fresh.Text("TopBar/txtTimer");
+		Player.Wait(5);
+		Assert.Equal(timer, Fresh.Text("TopBar/txtTimer"));
+		Player.Tap("ButtonSound");
+		Assert.False(Player.Find("BackgroundMusic").activeSelf);
+		Player.Tap("btnContinue");
+		Player.Wait(1.1f);
+		Assert.False(Player.Find("PopupPause").activeSelf);
+		Assert.NotEqual(timer, Fresh.Text("TopBar/txtTimer"));
+
+		var level = GameManage.instance;
+		Player.Tap("btnPause");
+		Player.Tap("btnRestart");
+		Player.Wait(0.1f);
+		Assert.NotSame(level, GameManage.instance);
+		Assert.Equal("60", Fresh.Text("TopBar/txtTimer"));
+
+		Player.Wait(6);
+		Player.Tap("btnPause");
+		Player.Tap("PopupPause/btnBackMap");
+		Assert.True(Player.Find("LostHeart").activeSelf);
+		Player.Tap("LostHeart/btnYes");
+		Player.Wait(3.5f);
+		Assert.Equal(2, Engine.SceneIndex);
+		Assert.Equal(2, GameConstan.GetHeart());
+	}
+
+	[Fact]
+	public void TheCupcakeFeedsTheCustomerWhoHasWaitedLongest()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		var first = Customer();
+		WaitFor(() => Object.FindObjectsOfType<PlayerController>().Count(c => c.menuOrder.gameObject.activeSelf) == 2);
+		var second = Object.FindObjectsOfType<PlayerController>().Single(c => c != first);
+		Player.Wait(10);
+		Player.Tap("CupCake");
+		Assert.True(first._timeLeft < 0.1f);
+		Assert.True(second._timeLeft > 10);
+		Assert.True(first.timeOrder.img.fillAmount > 0.99f);
+		Assert.Equal("4", Fresh.Text("txtCupCake"));
+		Assert.Equal(4, PlayerPrefs.GetInt("numberCupCake"));
+		Player.Wait(25);
+		Assert.True(first);
+		Assert.False(second);
 	}
 
 	[Fact]
@@ -173,15 +546,37 @@ public class PlayTests : GameTest
 		Play(6);
 		Assert.True(Player.Find("Kitchen/Ketchup").activeSelf);
 		Assert.False(Player.Find("Kitchen/Tomato").activeSelf);
-		Player.Wait(7);
-		for (int i = 0; i < 40; i++) { Player.Wait(0.1f); Console.Error.WriteLine(Time.time + " " + Player.Find("Kitchen/Ketchup").transform.childCount + " " + Player.Find("Kitchen/Ketchup").transform.localScale); }
+		var ketchup = Player.Find("Kitchen/Ketchup").transform;
+		WaitFor(() => ketchup.childCount > 0, 10);
+		Assert.Equal("starUpgrade(Clone)", ketchup.GetChild(0).name);
 		Assert.True(Player.Find("Tutorial21").activeSelf);
-		Assert.Equal("starUpgrade(Clone)", Player.Find("Kitchen/Ketchup").transform.GetChild(0).name);
 		Assert.Equal(1, PlayerPrefs.GetInt("OpenTuongCa"));
 		Player.Wait(10);
 		Assert.Empty(Object.FindObjectsOfType<PlayerController>());
 		Player.Tap("Tutorial21/btnOk");
 		Assert.Equal(1, PlayerPrefs.GetInt("TutorialKetchup"));
 		Customer();
+	}
+
+	[Fact]
+	public void MissionsMoveOnWithServingCoinsTheBinAndALostLevel()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		var customer = Customer();
+		int id = Order(customer)[0];
+		Serve(customer, id);
+		Player.Tap(PathOf(customer._target) + "/Coin");
+		Assert.Equal(1, Mission(Data, "SERVE"));
+		Assert.Equal(id == 8 ? 1 : 0, Mission(Data, "DRINK"));
+		Assert.Equal(id == 8 ? 0 : 1, Mission(Data, "SANDWICH"));
+		Assert.Equal(GameSetting.Current_Coins, Mission(Data, "COINS"));
+		MakeBurger();
+		Player.Drag("Kitchen/BurgerDish0", "Kitchen/RecycleBin");
+		Assert.Equal(1, Mission(Data, "THROW"));
+		WaitFor(() => Player.Find("NeedCusBuy").activeSelf, 120);
+		Player.Tap("NeedCusBuy/btnNo");
+		Assert.Equal(1, Mission(Data, "LOSE"));
+		Assert.Equal(0, Mission(Data, "TIPS"));
 	}
 }
