@@ -39,10 +39,17 @@ public static partial class Scenes
 			"ListOrders", counters, "coins", coins, "Spawnpoints", spawns,
 			"Player", Enumerable.Range(1, 8).Select(i => Resources.Load<GameObject>("Customer" + i)).ToArray());
 
+		// Each level holds both tutorials; the other restaurant's turns itself off, so a day left midway ends there.
 		if (restaurant == 1)
+		{
 			PlayKitchen1(manage, canvas);
+			Build.Add<TutorialRes2>(Build.Obj("TutorialRes2", canvas));
+		}
 		else
+		{
 			Kitchen2(manage, canvas);
+			Build.Add<TutorialController>(Build.Obj("Tutorial", canvas));
+		}
 		Build.Add<CupCake>(PlayImage(canvas, "CupCake"), "textNumber", Build.Text(canvas, "txtCupCake"));
 		Build.Add<NotFireAnimation>(PlayImage(canvas, "NotFire"), "audioSource", Build.Obj("NotFireSound", canvas));
 		Build.Add<DoubleCoinAnimation>(PlayImage(canvas, "DoubleCoin"), "audioSource", Build.Obj("DoubleCoinSound", canvas));
@@ -71,8 +78,8 @@ public static partial class Scenes
 		var kitchen = Build.Obj("Kitchen", canvas);
 		var rounds = PlayPans(kitchen, "RoundPan", "Meat", DragButton.Function.PanMeat);
 		var squares = PlayPans(kitchen, "SquarePan", "Sausage", DragButton.Function.PanSausage);
-		var burgers = Enumerable.Range(0, 3).Select(i => PlayDish(kitchen, "BurgerDish" + i, "Burger", i, false)).ToArray();
-		var hotdogs = Enumerable.Range(0, 3).Select(i => PlayDish(kitchen, "HotdogDish" + i, "Hotdog", i, false)).ToArray();
+		var burgers = Enumerable.Range(0, 3).Select(i => PlayDish<DragOderFood>(kitchen, "BurgerDish" + i, "Burger", i, false)).ToArray();
+		var hotdogs = Enumerable.Range(0, 3).Select(i => PlayDish<DragOderFood>(kitchen, "HotdogDish" + i, "Hotdog", i, false)).ToArray();
 		PlayStation(kitchen, "Meat", DragButton.Function.Meat);
 		PlayStation(kitchen, "BurgerBun", DragButton.Function.Burger);
 		var hotdogBun = PlayStation(kitchen, "HotdogBun", DragButton.Function.Hotdog);
@@ -92,11 +99,11 @@ public static partial class Scenes
 			Build.Add<DragOderFood>(f);
 
 		// CokeUp shows one of the three drink counters, with one, two or three glasses.
-		var coke1 = PlayCup(kitchen, "Coke1", 0, false);
+		var coke1 = PlayCup<DragOderFood>(kitchen, "Coke1", 0, false);
 		var coke2 = Build.Obj("Coke2", kitchen, false);
 		var coke3 = Build.Obj("Coke3", kitchen, false);
-		var cups2 = Enumerable.Range(0, 2).Select(i => PlayCup(coke2, "Cup" + i, i, true)).ToArray();
-		var cups3 = Enumerable.Range(0, 3).Select(i => PlayCup(coke3, "Cup" + i, i, true)).ToArray();
+		var cups2 = Enumerable.Range(0, 2).Select(i => PlayCup<DragOderFood>(coke2, "Cup" + i, i, true)).ToArray();
+		var cups3 = Enumerable.Range(0, 3).Select(i => PlayCup<DragOderFood>(coke3, "Cup" + i, i, true)).ToArray();
 		var bin = PlayImage(kitchen, "RecycleBin");
 		Build.Add<Animator>(bin);
 
@@ -119,7 +126,7 @@ public static partial class Scenes
 		Build.Obj("btnPanT1", steps[2]);
 		Build.Text(Build.Obj("Image", steps[2]), "Text");
 		Build.Obj("Image", Build.Obj("hand", steps[2]), false);
-		PlayDish(steps[4], "btnDish1", "Burger", 0, true);
+		PlayDish<DragOderFood>(steps[4], "btnDish1", "Burger", 0, true);
 		Build.Add<HandPointer>(PlayImage(steps[5], "hand"));
 		var coke = PlayImage(steps[7], "Coke");
 		Build.Add<DragOderFood>(coke);
@@ -129,7 +136,7 @@ public static partial class Scenes
 		var pan = PlayImage(steps[11], "btnPanT1");
 		PlayImage(pan, "Meat");
 		Build.Add<DragButton>(pan, "FoodID", DragButton.Function.PanMeat);
-		PlayDish(steps[12], "btnDish1", "Burger", 0, true);
+		PlayDish<DragOderFood>(steps[12], "btnDish1", "Burger", 0, true);
 		string[] keys = { "TutorialDay2", "TutorialTimer", "TutorialHeart", "TutorialGem", "TutorialCustomerHungry", "TutorialItemBurn",
 			"TutorialBin", "TutorialHotdog", "TutorialKetchup", "TutorialTomato", "TutorialFry", "TutorialLecture", "TutorialCheese" };
 		for (int i = 13; i < 26; i++)
@@ -214,18 +221,18 @@ public static partial class Scenes
 		}).ToArray();
 	}
 
-	static GameObject PlayDish(GameObject parent, string name, string food, int id, bool shown)
+	static GameObject PlayDish<T>(GameObject parent, string name, string food, int id, bool shown) where T : DragOderFood
 	{
 		var dish = PlayImage(parent, name, shown);
 		PlayImage(dish, food, shown);
-		Build.Add<DragOderFood>(dish, "DishID", id);
+		Build.Add<T>(dish, "DishID", id);
 		return dish;
 	}
 
-	static GameObject PlayCup(GameObject parent, string name, int id, bool active)
+	static GameObject PlayCup<T>(GameObject parent, string name, int id, bool active) where T : DragOderFood
 	{
 		var cup = PlayImage(parent, name, active);
-		Build.Add<DragOderFood>(cup, "DishID", id);
+		Build.Add<T>(cup, "DishID", id);
 		PlayImage(cup, "Glass", false);
 		Build.Add<TimeCooking1>(PlayImage(cup, "Clock", false));
 		return cup;

@@ -184,8 +184,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			GameSetting.PriceGuacaole=Price;
 			break;
 		case Function.Chilli:
-			// Chilli passes PriceChilli as the rank and then overwrites it with the result.
-			LoadPrice(11,GameSetting.PriceChilli);
+			LoadPrice(11,GameSetting.ChilliUp);
 			GameSetting.PriceChilli=Price;
 			break;
 		case Function.Yorgurt:

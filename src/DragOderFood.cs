@@ -35,9 +35,13 @@ public class DragOderFood : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 			if (customer && customer.TakeFood (idFood)) {
 				SoundManager.instance.Sound_Dish ();
 				Empty ();
+				Served ();
 				return;
 			}
 		}
+	}
+
+	protected virtual void Served () {
 	}
 
 	// The dish's slot goes back to empty (main-line dishes, ids 1-4 in both restaurants, sit on ListDish_Bugger); a

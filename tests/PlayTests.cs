@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 public class PlayTests : GameTest
 {
 	// Opens the level's panel on the map (from the menu first) and plays it.
-	static void Play(int level)
+	internal static void Play(int level)
 	{
 		if (Engine.SceneIndex == 1)
 		{
@@ -28,7 +28,7 @@ public class PlayTests : GameTest
 		Fresh.Start(Data);
 	}
 
-	static void WaitFor(Func<bool> done, float seconds = 60)
+	internal static void WaitFor(Func<bool> done, float seconds = 60)
 	{
 		for (float t = 0; !done(); t += 0.1f)
 		{
@@ -38,30 +38,30 @@ public class PlayTests : GameTest
 	}
 
 	// The first customer standing at a counter with an order.
-	static PlayerController Customer()
+	internal static PlayerController Customer()
 	{
 		PlayerController customer = null;
 		WaitFor(() => (customer = Object.FindObjectsOfType<PlayerController>().FirstOrDefault(c => c.menuOrder.gameObject.activeSelf)) != null);
 		return customer;
 	}
 
-	static int[] Order(PlayerController customer)
+	internal static int[] Order(PlayerController customer)
 	{
 		return customer._target.GetComponent<ListOrder>().idFood;
 	}
 
-	static long Mission(string data, string word)
+	internal static long Mission(string data, string word)
 	{
 		return (long)Fresh.Sql(data, "select CUR_RESULT from MISSION where CONTENT like '%" + word + "%'");
 	}
 
-	static string PathOf(Component c)
+	internal static string PathOf(Component c)
 	{
 		return Player.PathOf(c.gameObject);
 	}
 
 	// Plays the level with boosts picked on its panel, each boost's slot opened and one charge of it bought before.
-	static void PlayWithBoosts(int level, params string[] boosts)
+	internal static void PlayWithBoosts(int level, params string[] boosts)
 	{
 		foreach (var boost in boosts)
 		{
