@@ -104,16 +104,18 @@ public class UpgradeTests : GameTest
 	}
 
 	[Fact]
-	public void ShortOfGemsOrCoinsAnItemDoesNotOpen()
+	public void ShortOfGemsOrCoinsAnItemOpensTheMatchingShop()
 	{
 		GameConstan.AddCoin(1300);
 		OpenUpgrade(13);
 		Buy("Round_Pan");
 		Player.Tap("Round_Pan");
 		Assert.False(Shown("InfoProduct"));
+		Assert.True(Shown("GemScreen(Clone)"));
 		Buy("Square_Pan");
 		Player.Tap("Round_Pan");
 		Assert.False(Shown("InfoProduct"));
+		Assert.True(Shown("CoinScreen(Clone)"));
 		Assert.Equal(900, GameConstan.GetCoin());
 		Assert.Equal(2, PlayerPrefs.GetInt("Pan1"));
 	}
