@@ -284,7 +284,7 @@ public class GameWin : MonoBehaviour {
 		float time = 0.25f;
 		if (i == numStar) {
 			animText ();
-			yield return true;
+			yield break;
 		}
 		yield return new WaitForSeconds (0.35f);
 		int factor = 1;

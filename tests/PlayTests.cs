@@ -280,10 +280,11 @@ public class PlayTests : GameTest
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
 		Play(1);
+		GameSetting.STAR3 = int.MaxValue;
 		ServeAll(3);
 		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
 		int coins = GameSetting.Current_Coins;
-		int stars = coins < 20 ? 1 : coins < 25 ? 2 : 3;
+		int stars = coins < 20 ? 1 : 2;
 		Assert.Equal(stars, PlayerPrefs.GetInt("numberStar1"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Levels"));
 		Assert.Equal(coins, PlayerPrefs.GetInt("highScoreLevel1"));
@@ -292,6 +293,8 @@ public class PlayTests : GameTest
 		// A pending rate prompt and starter pack come first, one a press.
 		GameManage.instance.hasRate = GameManage.instance.hasStaterPack = true;
 		Player.Wait(3.5f);
+		var shown = Build.Get<Image[]>(Player.Find("GameWin").GetComponent<GameWin>(), "imgStar");
+		Assert.Equal(stars, shown.Count(star => star.transform.GetChild(0).gameObject.activeSelf));
 		Player.Tap("btnGreat");
 		Assert.True(Player.Find("Rating(Clone)").activeSelf);
 		Player.Tap("btnGreat");
