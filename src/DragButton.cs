@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Station button for the first restaurant, the twin of DragButton1; FoodID picks what a tap does. Dish and pan
 /// slots move forward through numeric states held in dictionaries on GameManage: a burger dish goes 0 empty, 1 bun,
-/// 2 burger (idFood 1), 3 lettuce (2), 4 cheese (3), 5 tomato (4); a hot dog dish 0, 1 bun, 2 hot dog (5), 3 ketchup
+/// 2 burger (idFood 1), 3 tomato (2), 4 lettuce (3), 5 cheese (4); a hot dog dish 0, 1 bun, 2 hot dog (5), 3 ketchup
 /// (6); a pan 0 idle, 1 cooking.
 /// </summary>
 public class DragButton : MonoBehaviour, IPointerDownHandler {
@@ -68,9 +68,9 @@ public class DragButton : MonoBehaviour, IPointerDownHandler {
 	void Start () {
 		// An ingredient shows from the level whose foods need it.
 		switch (FoodID) {
-		case Function.Lectuce: gameObject.SetActive (GameSetting.FoodID1 >= 2); break;
-		case Function.Chesse: gameObject.SetActive (GameSetting.FoodID1 >= 3); break;
-		case Function.Tomato: gameObject.SetActive (GameSetting.FoodID1 >= 4); break;
+		case Function.Tomato: gameObject.SetActive (GameSetting.FoodID1 >= 2); break;
+		case Function.Lectuce: gameObject.SetActive (GameSetting.FoodID1 >= 3); break;
+		case Function.Chesse: gameObject.SetActive (GameSetting.FoodID1 >= 4); break;
 		case Function.Sausage:
 		case Function.Hotdog: gameObject.SetActive (GameSetting.FoodID2 > 0); break;
 		case Function.TuongCa: gameObject.SetActive (GameSetting.FoodID2 >= 6); break;
@@ -96,17 +96,17 @@ public class DragButton : MonoBehaviour, IPointerDownHandler {
 			Top (false, 0, 0);
 			SoundManager.instance.Sound_Dish ();
 			break;
-		case Function.Lectuce:
+		case Function.Tomato:
 			Top (true, 2, 2);
+			SoundManager.instance.Sound_TapFood ();
+			break;
+		case Function.Lectuce:
+			Top (true, 3, 3);
 			SoundManager.instance.Sound_Salad ();
 			break;
 		case Function.Chesse:
-			Top (true, 3, 3);
-			SoundManager.instance.Sound_Cheese ();
-			break;
-		case Function.Tomato:
 			Top (true, 4, 4);
-			SoundManager.instance.Sound_TapFood ();
+			SoundManager.instance.Sound_Cheese ();
 			break;
 		case Function.TuongCa:
 			Top (false, 2, 6);

@@ -133,7 +133,7 @@ public class PlayerController : MonoBehaviour {
 	// A dish costs its base and every topping on it; the prices are loaded by the stations.
 	static int Price (int id) {
 		int[][] parts = GameSetting.Num_Levels < GameConstan.levelRestaurant2 ? new[] {
-			new[] { GameSetting.PriceBurger + GameSetting.PriceMeat, GameSetting.PriceLettuce, GameSetting.PriceChesse, GameSetting.PriceTomato },
+			new[] { GameSetting.PriceBurger + GameSetting.PriceMeat, GameSetting.PriceTomato, GameSetting.PriceLettuce, GameSetting.PriceChesse },
 			new[] { GameSetting.PriceHotdog + GameSetting.PriceSausage, GameSetting.PriceKetchup },
 			new[] { GameSetting.PriceSoda, GameSetting.PricePotato }
 		} : new[] {

@@ -102,7 +102,7 @@ public class PlayTests : GameTest
 			var pan = Player.Find(burger ? "Kitchen/RoundPan0" : "Kitchen/SquarePan0").GetComponent<DragButton>();
 			WaitFor(() => pan.MeatCompletel);
 			Player.Tap(PathOf(pan));
-			foreach (var topping in burger ? new[] { "Lettuce", "Cheese", "Tomato" }.Take(id - 1) : new[] { "Ketchup" }.Take(id - 5))
+			foreach (var topping in burger ? new[] { "Tomato", "Lettuce", "Cheese" }.Take(id - 1) : new[] { "Ketchup" }.Take(id - 5))
 				Player.Tap("Kitchen/" + topping);
 		}
 		WaitFor(() => Player.Find(dish).GetComponent<DragOderFood>().idFood == id);
@@ -177,8 +177,8 @@ public class PlayTests : GameTest
 	public void ToppingsGoOnInTheirOrderAndTheFryerFillsABasket()
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
-		PlayerPrefs.SetInt("TutorialFry", 1);
-		Play(8);
+		PlayerPrefs.SetInt("TutorialCheese", 1);
+		Play(13);
 		Player.Wait(7);
 		var burger = Player.Find("Kitchen/BurgerDish0").GetComponent<DragOderFood>();
 		var hotdog = Player.Find("Kitchen/HotdogDish0").GetComponent<DragOderFood>();
@@ -191,12 +191,12 @@ public class PlayTests : GameTest
 		Player.Tap("Kitchen/RoundPan0");
 		Player.Tap("Kitchen/SquarePan0");
 		Assert.Equal(new[] { 1, 5 }, new[] { burger.idFood, hotdog.idFood });
-		Player.Tap("Kitchen/Cheese");
-		Player.Tap("Kitchen/Tomato");
-		Assert.Equal(1, burger.idFood);
 		Player.Tap("Kitchen/Lettuce");
 		Player.Tap("Kitchen/Cheese");
+		Assert.Equal(1, burger.idFood);
 		Player.Tap("Kitchen/Tomato");
+		Player.Tap("Kitchen/Lettuce");
+		Player.Tap("Kitchen/Cheese");
 		Player.Tap("Kitchen/Ketchup");
 		Assert.Equal(new[] { 4, 6 }, new[] { burger.idFood, hotdog.idFood });
 		Assert.Equal(9, Player.Find("Fryer/Fries0").GetComponent<DragOderFood>().idFood);
@@ -396,9 +396,9 @@ public class PlayTests : GameTest
 	public void LevelsWithoutBurningOrWithoutTheBinAreLostOnIt()
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
-		PlayerPrefs.SetInt("TutorialKetchup", 1);
+		PlayerPrefs.SetInt("TutorialBin", 1);
 		PlayerPrefs.SetInt("TutorialItemBurn", 1);
-		Play(12);
+		Play(15);
 		Player.Tap("Kitchen/Meat");
 		Player.Wait(14.2f);
 		Assert.False(Player.Find("GameLost").activeSelf);
@@ -408,7 +408,7 @@ public class PlayTests : GameTest
 
 		Player.Tap("GameLost/btnBackMap");
 		Player.Wait(3.5f);
-		Play(6);
+		Play(12);
 		Player.Tap("Kitchen/Meat");
 		Player.Wait(14.2f);
 		Assert.True(Player.Find("GameLost").activeSelf);
