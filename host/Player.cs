@@ -67,9 +67,18 @@ public static class Player
 		return found;
 	}
 
-	public static void Tap(string path)
+	// Unity sends no event to a hidden object.
+	static GameObject Shown(string path)
 	{
 		var go = Find(path);
+		if (!go.activeInHierarchy)
+			throw new ArgumentException("hidden object " + path);
+		return go;
+	}
+
+	public static void Tap(string path)
+	{
+		var go = Shown(path);
 		Input.mousePosition = go.transform.position;
 		EventSystem.current.currentSelectedGameObject = go;
 		var data = new PointerEventData(EventSystem.current) { position = go.transform.position, pointerPress = go };
@@ -77,15 +86,15 @@ public static class Player
 		Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
 		Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
 		var button = Handler<Button>(go);
-		if (button != null && button.enabled && button.gameObject.activeInHierarchy)
+		if (button != null && button.enabled)
 			Catch(() => button.onClick.Invoke());
 		Engine.Frame(FrameTime);
 	}
 
 	public static void Drag(string path, string to)
 	{
-		var go = Find(path);
-		var target = Find(to);
+		var go = Shown(path);
+		var target = Shown(to);
 		EventSystem.current.currentSelectedGameObject = go;
 		var data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerDrag = go };
 		Input.mousePosition = data.position;

@@ -196,7 +196,8 @@ public static partial class Scenes
 		var lostHeart = Build.Obj("LostHeart", canvas, false);
 		var heart = Build.Add<LostHeart>(lostHeart);
 		Build.Button(lostHeart, "btnYes", heart.BackMap);
-		Build.Button(lostHeart, "btnNo", heart.ClosedPopUp);
+		// No takes the game back where Continue would: ResumeGame pairs with the pause that opened the popup.
+		Build.Button(lostHeart, "btnNo", heart.ClosedPopUp).onClick.AddListener(manage.ResumeGame);
 		Build.Blanks(heart);
 		var pause = Build.Add<PauseGameControll>(go, "lostHeart", lostHeart, "titleLevel", Build.Text(go, "titleLevel"));
 		var resume = Build.Button(go, "btnContinue", pause.ContinusGame);
@@ -204,7 +205,7 @@ public static partial class Scenes
 		Build.Button(go, "btnRestart", pause.ResetGame);
 		Build.Button(go, "btnBackMap", pause.ClickBackMap);
 		Build.Button(go, "btnHome", pause.BackWorldMap);
-		Build.Button(go, "ButtonSound", manage.toggleMusic);
+		Build.Button(go, "ButtonSound", manage.toggleMusic).onClick.AddListener(manage.backgroundMusic.GetComponent<BackgroudMusic>().ClickSound);
 		return go;
 	}
 

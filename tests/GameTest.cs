@@ -13,6 +13,9 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Fresh.Reset();
+		// The common fresh start: the device online and the store unpaid.
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		UnityEngine.Purchasing.UnityPurchasing.TestPays = false;
 		Player.Start(Data);
 	}
 

@@ -199,8 +199,7 @@ public class MapTests : GameTest
 		Assert.Equal(3L, Fresh.Sql(Data, "select STAR from GamePlay where LEVELS = 3"));
 		Assert.Equal(1L, Fresh.Sql(Data, "select UNLOCK from GamePlay where LEVELS = 9"));
 
-		GameConstan._numberResultUpdate1 = 10;
-		Database.update_missionCurResult(5, GameConstan.Mission_No1);
+		Database.update_missionCurResult(15, GameConstan.Mission_No1);
 		Assert.Equal(3L, Fresh.Sql(Data, "select count(*) from MISSION where CUR_RESULT = 15"));
 		Database.update_isFinishMission("SERVE 20 CUSTOMERS");
 		Database.update_isDoneMission("SERVE 20 CUSTOMERS");

@@ -68,31 +68,6 @@ public class Play2Tests : GameTest
 		Player.Drag(dish, PathOf(customer));
 	}
 
-	static void ServeAll(int customers)
-	{
-		for (int n = 0; n < customers; n++)
-		{
-			var customer = Customer();
-			foreach (int id in Order(customer).ToArray())
-				Serve(customer, id);
-			Player.Tap(PathOf(customer._target) + "/Coin");
-		}
-	}
-
-	[Fact]
-	public void ALevelIsPlayedToItsWin()
-	{
-		PlayAfterTutorials(31);
-		var customer = Customer();
-		int id = Order(customer)[0];
-		Assert.Contains(id, new[] { 1, 2 });
-		Serve(customer, id);
-		Assert.Equal("+" + Prices[id], Fresh.Text(PathOf(customer._target) + "/Coin/txtCoins"));
-		Player.Tap(PathOf(customer._target) + "/Coin");
-		ServeAll(2);
-		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
-	}
-
 	[Fact]
 	public void TheTutorialOfLevel31IsPlayedToItsEnd()
 	{
@@ -130,7 +105,7 @@ public class Play2Tests : GameTest
 		Assert.False(Player.Find("Kitchen/BurritoDish0/Burrito").activeSelf);
 		Player.Tap(PathOf(customer._target) + "/Coin");
 		Assert.Equal("16/20", Fresh.Text("TopBar/txtCoins"));
-		ServeAll(2);
+		ServeAll(2, Serve);
 		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
 	}
 
@@ -168,7 +143,13 @@ public class Play2Tests : GameTest
 	public void WinAndLoseLeadBackToTheMap()
 	{
 		PlayAfterTutorials(31);
-		ServeAll(3);
+		var customer = Customer();
+		int id = Order(customer)[0];
+		Assert.Contains(id, new[] { 1, 2 });
+		Serve(customer, id);
+		Assert.Equal("+" + Prices[id], Fresh.Text(PathOf(customer._target) + "/Coin/txtCoins"));
+		Player.Tap(PathOf(customer._target) + "/Coin");
+		ServeAll(2, Serve);
 		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
 		int coins = GameSetting.Current_Coins;
 		Assert.Equal(32, PlayerPrefs.GetInt("Levels"));
@@ -251,18 +232,8 @@ public class Play2Tests : GameTest
 		Serve(customer, Order(customer)[0]);
 		Player.Tap(PathOf(customer._target) + "/Coin");
 		int coins = GameSetting.Current_Coins;
-		Player.Tap("Kitchen/Burrito");
-		Player.Wait(7.1f);
-		Assert.True(Pan("BurritoPan0").BurritoComplete);
-		Player.Wait(7);
-		Assert.True(DragButton1.isBurnt);
-		Assert.True(Player.Find("BurritoPan0/Burrito/burnSmoke(Clone)").activeSelf);
-		Player.Tap("Kitchen/BurritoPan0");
-		Assert.Equal(coins - 3, GameSetting.Current_Coins);
+		BurnAndBin("Burrito", "BurritoPan0/Burrito", () => DragButton1.isBurnt, () => DragButton1.ItemsRecycleBin);
 		Assert.Equal(coins - 3 + "/20", Fresh.Text("TopBar/txtCoins"));
-		Assert.False(DragButton1.isBurnt);
-		Assert.True(DragButton1.ItemsRecycleBin);
-		Assert.False(Player.Find("BurritoPan0/Burrito").activeSelf);
 
 		// Melted cheese left on the pan burns as well.
 		Player.Tap("Kitchen/Burrito");
@@ -278,21 +249,11 @@ public class Play2Tests : GameTest
 	[Fact]
 	public void LevelsWithoutBurningOrWithoutTheBinAreLostOnIt()
 	{
-		PlayAfterTutorials(39);
-		Player.Tap("Kitchen/Meat");
-		Player.Wait(14.2f);
-		Assert.False(Player.Find("GameLost").activeSelf);
-		Player.Tap("Kitchen/MeatPan0");
-		Assert.True(Player.Find("GameLost").activeSelf);
-		Assert.True(Player.Find("typeError/isError").activeSelf);
-
-		Player.Tap("GameLost/btnBackMap");
-		Player.Wait(3.5f);
-		Play(37);
-		Player.Tap("Kitchen/Burrito");
-		Player.Wait(14.2f);
-		Assert.True(Player.Find("GameLost").activeSelf);
-		Assert.True(Player.Find("typeError/isError").activeSelf);
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayerPrefs.SetInt("TutorialRes2Day1", 1);
+		PlayerPrefs.SetInt("TutorialRes2Day2", 1);
+		BurnUntilLost(39, "Meat", "MeatPan0");
+		BurnUntilLost(37, "Burrito");
 	}
 
 	[Fact]

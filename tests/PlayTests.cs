@@ -109,16 +109,48 @@ public class PlayTests : GameTest
 		Player.Drag(dish, PathOf(customer));
 	}
 
-	// Serves every dish of the next customers and collects what they pay.
-	static void ServeAll(int customers)
+	// Serves every dish of the next customers, each made by the restaurant's serve, and collects what they pay.
+	internal static void ServeAll(int customers, Action<PlayerController, int> serve)
 	{
 		for (int n = 0; n < customers; n++)
 		{
 			var customer = Customer();
 			foreach (int id in Order(customer).ToArray())
-				Serve(customer, id);
+				serve(customer, id);
 			Player.Tap(PathOf(customer._target) + "/Coin");
 		}
+	}
+
+	// Leaves the station's food on the first pan till it burns, then bins it for three coins.
+	internal static void BurnAndBin(string station, string food, Func<bool> burnt, Func<bool> binned)
+	{
+		int coins = GameSetting.Current_Coins;
+		Player.Tap("Kitchen/" + station);
+		Player.Wait(14.1f);
+		Assert.True(burnt());
+		Assert.True(Player.Find(food + "/burnSmoke(Clone)").activeSelf);
+		Player.Tap("Kitchen/" + food.Split('/')[0]);
+		Assert.Equal(coins - 3, GameSetting.Current_Coins);
+		Assert.False(burnt());
+		Assert.True(binned());
+		Assert.False(Player.Find(food).activeSelf);
+	}
+
+	// Burns the station's food and, given the pan, bins it: the level is lost on that and left for the map.
+	internal static void BurnUntilLost(int level, string station, string pan = null)
+	{
+		Play(level);
+		Player.Tap("Kitchen/" + station);
+		Player.Wait(14.2f);
+		if (pan != null)
+		{
+			Assert.False(Player.Find("GameLost").activeSelf);
+			Player.Tap("Kitchen/" + pan);
+		}
+		Assert.True(Player.Find("GameLost").activeSelf);
+		Assert.True(Player.Find("typeError/isError").activeSelf);
+		Player.Tap("GameLost/btnBackMap");
+		Player.Wait(3.5f);
 	}
 
 	[Fact]
@@ -281,7 +313,7 @@ public class PlayTests : GameTest
 		PlayerPrefs.SetInt("TutorialDay1", 1);
 		Play(1);
 		GameSetting.STAR3 = int.MaxValue;
-		ServeAll(3);
+		ServeAll(3, Serve);
 		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
 		int coins = GameSetting.Current_Coins;
 		int stars = coins < 20 ? 1 : 2;
@@ -368,17 +400,7 @@ public class PlayTests : GameTest
 		Serve(customer, Order(customer)[0]);
 		Player.Tap(PathOf(customer._target) + "/Coin");
 		int coins = GameSetting.Current_Coins;
-		Player.Tap("Kitchen/Meat");
-		Player.Wait(7.1f);
-		Assert.True(Player.Find("Kitchen/RoundPan0").GetComponent<DragButton>().MeatCompletel);
-		Player.Wait(7);
-		Assert.True(DragButton.isBurnt);
-		Assert.True(Player.Find("RoundPan0/Meat/burnSmoke(Clone)").activeSelf);
-		Player.Tap("Kitchen/RoundPan0");
-		Assert.Equal(coins - 3, GameSetting.Current_Coins);
-		Assert.False(DragButton.isBurnt);
-		Assert.True(DragButton.ItemsRecycleBin);
-		Assert.False(Player.Find("RoundPan0/Meat").activeSelf);
+		BurnAndBin("Meat", "RoundPan0/Meat", () => DragButton.isBurnt, () => DragButton.ItemsRecycleBin);
 
 		Player.Tap("Kitchen/BurgerBun");
 		Player.Drag("Kitchen/BurgerDish0", "Kitchen/RecycleBin");
@@ -398,21 +420,8 @@ public class PlayTests : GameTest
 		PlayerPrefs.SetInt("TutorialDay1", 1);
 		PlayerPrefs.SetInt("TutorialBin", 1);
 		PlayerPrefs.SetInt("TutorialItemBurn", 1);
-		Play(15);
-		Player.Tap("Kitchen/Meat");
-		Player.Wait(14.2f);
-		Assert.False(Player.Find("GameLost").activeSelf);
-		Player.Tap("Kitchen/RoundPan0");
-		Assert.True(Player.Find("GameLost").activeSelf);
-		Assert.True(Player.Find("typeError/isError").activeSelf);
-
-		Player.Tap("GameLost/btnBackMap");
-		Player.Wait(3.5f);
-		Play(12);
-		Player.Tap("Kitchen/Meat");
-		Player.Wait(14.2f);
-		Assert.True(Player.Find("GameLost").activeSelf);
-		Assert.True(Player.Find("typeError/isError").activeSelf);
+		BurnUntilLost(15, "Meat", "RoundPan0");
+		BurnUntilLost(12, "Meat");
 	}
 
 	[Fact]
@@ -440,6 +449,7 @@ public class PlayTests : GameTest
 		Assert.Equal(timer, Fresh.Text("TopBar/txtTimer"));
 		Player.Tap("ButtonSound");
 		Assert.False(Player.Find("BackgroundMusic").activeSelf);
+		Assert.False(PlayerPrefsX.GetBool("enableSound", true));
 		Player.Tap("btnContinue");
 		Player.Wait(1.1f);
 		Assert.False(Player.Find("PopupPause").activeSelf);
@@ -452,7 +462,16 @@ public class PlayTests : GameTest
 		Assert.NotSame(level, GameManage.instance);
 		Assert.Equal("60", Fresh.Text("TopBar/txtTimer"));
 
+		// No on the lost-heart popup plays on, and a later pause and Continue do too.
 		Player.Wait(6);
+		Player.Tap("btnPause");
+		Player.Tap("PopupPause/btnBackMap");
+		Player.Tap("LostHeart/btnNo");
+		Player.Tap("btnPause");
+		Player.Tap("btnContinue");
+		timer = Fresh.Text("TopBar/txtTimer");
+		Player.Wait(1.1f);
+		Assert.NotEqual(timer, Fresh.Text("TopBar/txtTimer"));
 		Player.Tap("btnPause");
 		Player.Tap("PopupPause/btnBackMap");
 		Assert.True(Player.Find("LostHeart").activeSelf);

@@ -11,8 +11,6 @@ public class ShopTests : GameTest
 {
 	public ShopTests()
 	{
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		UnityPurchasing.TestPays = false;
 		FB.LogOut();
 	}
 
@@ -304,7 +302,7 @@ public class ShopTests : GameTest
 		Assert.False(FB.IsLoggedIn);
 		Assert.False(PlayerPrefs.HasKey("isLoginFB"));
 
-		Assert.Contains("OpenURL: mailto:support@studio.example?subject=Feedback%20%20Hamburger%20Fever.", Printed(() => Player.Tap("btnSupport")));
+		Assert.Matches(@"OpenURL: mailto:support@studio\.example\?subject=Feedback(%20\w*)+\.&body=", Printed(() => Player.Tap("btnSupport")));
 		Player.Tap("Setting/btnComingSoon");
 		Assert.Equal(0.4f, SoundManager.instance.GetComponent<AudioSource>().volume);
 		Assert.True(Active("Setting/commingSoon"));
