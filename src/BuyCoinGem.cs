@@ -70,9 +70,9 @@ public class BuyCoinGem : MonoBehaviour {
 		}
 		else
 		{
-			// On the map the popup shrinks first and is destroyed when the tween ends.
+			// On the map the popup shrinks first and is hidden when the tween ends, so that it opens again.
 			LeanTween.scale (gameObject, Vector3.zero, 0.2f).setUseEstimatedTime (true).setEase (LeanTweenType.easeInBack).setOnComplete (() => {
-				Destroy (this.gameObject);		
+				this.gameObject.SetActive (false);		
 			});
 		}
 		SoundManager.instance.SoundButtonClosed ();

@@ -88,6 +88,22 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheMapsGemShopOpensAgainAfterItIsClosed()
+	{
+		Map(15);
+		Player.Tap("Grid/Level15");
+		Player.Tap("FastCook/itemBoost");
+		Player.Tap("FastCook/btnBuyBoost");
+		Player.Tap("BuyFastCook/btnBuy");
+		Player.Tap("GemShop/btnClose");
+		Player.Wait(0.3f);
+		Assert.False(Active("GemShop"));
+		Player.Tap("FastCook/btnBuyBoost");
+		Player.Tap("BuyFastCook/btnBuy");
+		Assert.True(Active("GemShop"));
+	}
+
+	[Fact]
 	public void TheBoostShopTellsEachBoostLocksThoseNotReachedAndSellsThreeForItsCost()
 	{
 		GameConstan.AddGem(7);
