@@ -120,16 +120,22 @@ public class SetData : MonoBehaviour
 	}
 	
 	public void resetUpgrade(){
-		// DeleteAll wipes every saved key, so InitValue must run afterwards to put the defaults
-		// back into GameSetting.
+		// DeleteAll wipes every saved key but the downloaded settings, put back after it, so
+		// InitValue must run afterwards to put the defaults back into GameSetting.
+		string plist = PlayerPrefs.GetString(GameConstan.KEY_CONTENT_PLIST), path = PlayerPrefs.GetString(GameConstan.PATH_PLIST, GameConstan.LINK_PLIST);
 		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString(GameConstan.KEY_CONTENT_PLIST, plist);
+		PlayerPrefs.SetString(GameConstan.PATH_PLIST, path);
 		InitValue();
 		GameConstan.AddCoin(1000);
 	}
 	
 
 	public void ResetGame(){
+		string plist = PlayerPrefs.GetString(GameConstan.KEY_CONTENT_PLIST), path = PlayerPrefs.GetString(GameConstan.PATH_PLIST, GameConstan.LINK_PLIST);
 		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString(GameConstan.KEY_CONTENT_PLIST, plist);
+		PlayerPrefs.SetString(GameConstan.PATH_PLIST, path);
 		InitValue();
 		Database.ResetDatabase();
 		

@@ -170,4 +170,15 @@ public class MenuTests : GameTest
 		Assert.True(Player.Find("Level1").GetComponent<DragSelectLevel>().unlock);
 		Assert.False(Player.Find("Level2").GetComponent<DragSelectLevel>().unlock);
 	}
+
+	[Fact]
+	public void AfterTheResetsALevelStillPausesWithTheRemoteSettings()
+	{
+		Player.Tap("btnResetUpgrade");
+		Player.Tap("btnResetGame");
+		PlayTests.Play(1);
+		Player.Tap("btnPause");
+		Assert.True(Player.Find("PopupPause").activeSelf);
+		Assert.Equal("OFF", PlayerPrefs.GetString("AdsOnPause"));
+	}
 }
