@@ -282,7 +282,11 @@ public static partial class Scenes
 		Engine.RegisterPrefab("burnSmoke", () => PlayImage(null, "burnSmoke"));
 		Engine.RegisterPrefab("StarPartical", () => Build.Add<SelfDestroy>(PlayImage(null, "StarPartical"), "time", 1f).gameObject);
 		Engine.RegisterPrefab("OrderEffect/FoodCupCake", () => Build.Add<MoveFoodCupCake>(PlayImage(null, "FoodCupCake")).gameObject);
-		Engine.RegisterPrefab("Prefab/Rating", () => Build.Add<RatingManager>(PlayClosable("Rating")).gameObject);
+		Engine.RegisterPrefab("Prefab/Rating", () =>
+		{
+			var root = PlayClosable("Rating");
+			return Build.Add<RatingManager>(root, "textContent", root.transform.Find("Text").gameObject).gameObject;
+		});
 		Engine.RegisterPrefab("Prefab/Congratualation", () => PlayClosable("Congratualation"));
 	}
 

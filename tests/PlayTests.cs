@@ -297,6 +297,7 @@ public class PlayTests : GameTest
 		Assert.Equal(stars, shown.Count(star => star.transform.GetChild(0).gameObject.activeSelf));
 		Player.Tap("btnGreat");
 		Assert.True(Player.Find("Rating(Clone)").activeSelf);
+		Assert.Equal("Enjoying the game? Please take a moment to rate it.", Fresh.Text("Rating(Clone)/Text"));
 		Player.Tap("btnGreat");
 		Assert.True(Player.Find("StarterPack(Clone)").activeSelf);
 		Player.Tap("StarterPack(Clone)/btnClose");
