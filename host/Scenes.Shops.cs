@@ -166,6 +166,7 @@ public static partial class Scenes
 		foreach (var name in new[] { "SliderSound", "SliderMusic" })
 		{
 			var slider = Build.Add<Slider>(Build.Obj(name, go));
+			slider.value = 1;
 			var fill = Build.Obj("Fill", slider.gameObject);
 			var volume = Build.Add<SettingSoundMusic>(fill, "sliderSound", slider, "fillSlier", Build.Add<Image>(fill));
 			if (name == "SliderSound")

@@ -8,9 +8,9 @@ public class SettingSoundMusic : MonoBehaviour
     /// Effect volume is the slider value scaled by 0.8; slider 1.0 gives 0.8.
     /// </summary>
     public const float indexVolumSound = 0.8f;
-    public static float volumSound;
+    public static float volumSound = indexVolumSound;
     public static float volumSoundMax;
-    public static float volumMusic;
+    public static float volumMusic = 1;
     public Slider sliderSound;
     public Image fillSlier;
     // Use this for initialization

@@ -302,6 +302,17 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheGameStartsAtFullVolumeWithFullSliders()
+	{
+		Map(1);
+		Assert.Equal(1f, MapController.instance.audioMap.volume);
+		Player.Tap("btnSetting");
+		Assert.Equal(0.8f, SoundManager.instance.GetComponent<AudioSource>().volume);
+		Assert.Equal(1f, Player.Find("SliderSound/Fill").GetComponent<Image>().fillAmount);
+		Assert.Equal(1f, Player.Find("SliderMusic/Fill").GetComponent<Image>().fillAmount);
+	}
+
+	[Fact]
 	public void SettingsSetTheVolumesSignInAndOutAndOpenMailAndComingSoon()
 	{
 		Map(1);
