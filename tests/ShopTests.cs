@@ -86,6 +86,22 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheMapsGemShopOpensAgainAfterItIsClosed()
+	{
+		Map(15);
+		Player.Tap("Grid/Level15");
+		Player.Tap("FastCook/itemBoost");
+		Player.Tap("FastCook/btnBuyBoost");
+		Player.Tap("BuyFastCook/btnBuy");
+		Player.Tap("GemShop/btnClose");
+		Player.Wait(0.3f);
+		Assert.False(Active("GemShop"));
+		Player.Tap("FastCook/btnBuyBoost");
+		Player.Tap("BuyFastCook/btnBuy");
+		Assert.True(Active("GemShop"));
+	}
+
+	[Fact]
 	public void TheBoostShopTellsEachBoostLocksThoseNotReachedAndSellsThreeForItsCost()
 	{
 		GameConstan.AddGem(7);
@@ -281,6 +297,17 @@ public class ShopTests : GameTest
 		Player.Wait(0.1f);
 		Assert.True(Active("List/Mission(Clone)/imgComplete"));
 		Assert.Equal(0, GameConstan.getNumberMission());
+	}
+
+	[Fact]
+	public void TheGameStartsAtFullVolumeWithFullSliders()
+	{
+		Map(1);
+		Assert.Equal(1f, MapController.instance.audioMap.volume);
+		Player.Tap("btnSetting");
+		Assert.Equal(0.8f, SoundManager.instance.GetComponent<AudioSource>().volume);
+		Assert.Equal(1f, Player.Find("SliderSound/Fill").GetComponent<Image>().fillAmount);
+		Assert.Equal(1f, Player.Find("SliderMusic/Fill").GetComponent<Image>().fillAmount);
 	}
 
 	[Fact]
