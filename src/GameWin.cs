@@ -133,6 +133,7 @@ public class GameWin : MonoBehaviour {
 		if (levels > PlayerPrefsX.GetInt ("Levels", 1)) {
 			PlayerPrefs.SetInt ("Levels", levels);
 			PlayerPrefs.SetInt ("numberStar" + GameSetting.Num_Levels, star);
+			Database.update_Star_unlockl (GameSetting.Num_Levels, star);
 			PlayerPrefsX.SetBool ("openNewLevel", true);
 			PlayerPrefs.Save ();
 		} else {
@@ -140,6 +141,7 @@ public class GameWin : MonoBehaviour {
 			// than STAR.
 			if (star > GameSetting.STAR) {
 				PlayerPrefs.SetInt ("numberStar" + GameSetting.Num_Levels, star);
+				Database.update_Star (GameSetting.Num_Levels, star);
 			}
 		}
 

@@ -308,6 +308,24 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void AReplayedLevelKeepsItsBestStars()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayWithBoosts(1, "DoubleCoin");
+		ServeAll(3);
+		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
+		Assert.Equal(3, PlayerPrefs.GetInt("numberStar1"));
+		Player.Wait(3.5f);
+		Player.Tap("btnGreat");
+		Player.Wait(4);
+		Play(1);
+		GameSetting.STAR3 = int.MaxValue;
+		ServeAll(3);
+		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
+		Assert.Equal(3, PlayerPrefs.GetInt("numberStar1"));
+	}
+
+	[Fact]
 	public void OutOfCustomersThreeMoreCostTwoGemsElseTheLevelIsLostForAHeart()
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
