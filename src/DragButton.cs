@@ -204,7 +204,10 @@ public class DragButton : MonoBehaviour, IPointerDownHandler {
 		TopBar.instance.updateProgressCoin ();
 		GameManage.instance.RecycleBin.GetComponent<Animator> ().SetTrigger ("Open");
 		SoundManager.instance.SoundRecycleBin ();
-		ItemsRecycleBin = true;
+		if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
+			ItemsRecycleBin = true;
+		else
+			DragButton1.ItemsRecycleBin = true;
 		PlayerController.Mission (GameConstan.Mission_No7, 1);
 		if (GameSetting.isFinish == 7 || GameSetting.isFinish == 9 || GameSetting.isFinish == 12 || GameSetting.isFinish == 15) {
 			GameLost.errorPlay = true;

@@ -923,8 +923,8 @@ public class GameManage : MonoBehaviour
     #endregion
     #region update image upgrade
     void UpdateImage() {
-        // Levels below 31 use the first restaurant's upgrade art and flags; later levels use
-        // Restaurant2 sprites and reset DragButton1 flags instead.
+        // Levels below 31 use the first restaurant's upgrade art; later levels use Restaurant2
+        // sprites. Either way no burn or bin use of an earlier level is kept.
         if(GameSetting.Num_Levels < 31) {
             displayBG();
             Item1.sprite = Resources.Load<Sprite>("Upgrade/Up" + GameSetting.MeatUp + "/burgers");
@@ -938,8 +938,8 @@ public class GameManage : MonoBehaviour
             Item9.sprite = Resources.Load<Sprite>("Upgrade/Up" + GameSetting.MachineUp + "/Machine0");
             Item10.sprite = Resources.Load<Sprite>("Upgrade/Up" + GameSetting.CokeUp + "/coke");
             UpgradeCoke();
-            DragButton.isBurnt = false;
-            DragButton.ItemsRecycleBin = false;
+            DragButton.isBurnt = DragButton1.isBurnt = false;
+            DragButton.ItemsRecycleBin = DragButton1.ItemsRecycleBin = false;
         }
         else {
             Item1.sprite = Resources.Load<Sprite>("Restaurant2/Up" + GameSetting.Cheese2Up + "/cheese");
@@ -952,8 +952,8 @@ public class GameManage : MonoBehaviour
             Item8.sprite = Resources.Load<Sprite>("Restaurant2/Up" + GameSetting.YorgurtUp + "/yogurt");
             Item9.sprite = Resources.Load<Sprite>("Restaurant2/Up" + GameSetting.MachineNachoUp + "/nacho_machine");
             Item10.sprite = Resources.Load<Sprite>("Restaurant2/Up" + GameSetting.Soda2Up + "/freezer");
-            DragButton1.isBurnt = false;
-            DragButton1.ItemsRecycleBin = false;
+            DragButton1.isBurnt = DragButton.isBurnt = false;
+            DragButton1.ItemsRecycleBin = DragButton.ItemsRecycleBin = false;
         }
     }
 

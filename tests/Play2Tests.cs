@@ -296,6 +296,23 @@ public class Play2Tests : GameTest
 	}
 
 	[Fact]
+	public void TheBinUsedOnALevelIsNotHeldAgainstTheNext()
+	{
+		PlayAfterTutorials(33);
+		WaitFor(() => Food("Drinks/Soda") == 12);
+		Player.Drag("Drinks/Soda", "Kitchen/RecycleBin");
+		Assert.True(DragButton1.ItemsRecycleBin);
+		Player.Tap("btnPause");
+		Player.Tap("PopupPause/btnBackMap");
+		Player.Tap("LostHeart/btnYes");
+		Player.Wait(3.5f);
+		Play(18);
+		Player.Wait(1);
+		Assert.False(Player.Find("GameLost").activeSelf);
+		Assert.Equal(2, GameConstan.GetHeart());
+	}
+
+	[Fact]
 	public void ATutorialDayLeftMidwayHoldsNoLevelOfTheFirstRestaurant()
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
