@@ -175,9 +175,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			break;
 		case Function.Salad:
 			LoadPrice(9,GameSetting.SaladUp);
-		    // Salad still runs the lookup, but the stored price is the fixed value 5 and not
-		    // Price.
-		    GameSetting.PriceSalad=5;
+		    GameSetting.PriceSalad=Price;
 			break;
 		case Function.Guacaole:
 			LoadPrice(10,GameSetting.GuacaoleUp);

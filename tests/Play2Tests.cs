@@ -244,6 +244,26 @@ public class Play2Tests : GameTest
 	}
 
 	[Fact]
+	public void TheSaladUpgradeRaisesWhatABurritoWithSaladPays()
+	{
+		PlayerPrefs.SetInt("SaladUp", 2);
+		PlayerPrefs.Save();
+		Fresh.Start(Data);
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(31);
+		Player.Tap("Kitchen/Dish");
+		Player.Tap("Kitchen/Burrito");
+		Player.Wait(7.1f);
+		Player.Tap("Kitchen/Cheese");
+		Player.Wait(3.1f);
+		Player.Tap("Tutorial4/BurritoPan0(Clone)");
+		Player.Tap("Kitchen/Salad");
+		var customer = Customer();
+		Player.Drag("Tutorial7/btnDish1", PathOf(customer));
+		Assert.Equal("+18", Fresh.Text(PathOf(customer._target) + "/Coin/txtCoins"));
+	}
+
+	[Fact]
 	public void BurntFoodIsBinnedForThreeCoins()
 	{
 		PlayAfterTutorials(31);
