@@ -174,6 +174,7 @@ public class PlayerController : MonoBehaviour {
 
 	void Leave () {
 		waiting = false;
+		_timeLeft = 0;
 		left = true;
 		menuOrder.gameObject.SetActive (false);
 		timeOrder.gameObject.SetActive (false);

@@ -501,6 +501,20 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void TheCupcakeIsNotSpentOnAServedCustomerWalkingOut()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		var first = Customer();
+		WaitFor(() => Object.FindObjectsOfType<PlayerController>().Count(c => c.menuOrder.gameObject.activeSelf) == 2);
+		var second = Object.FindObjectsOfType<PlayerController>().Single(c => c != first);
+		Serve(first, Order(first)[0]);
+		Player.Tap("CupCake");
+		Assert.True(first);
+		Assert.True(second._timeLeft < 0.1f);
+	}
+
+	[Fact]
 	public void TheTutorialOfLevelOneIsPlayedToItsEnd()
 	{
 		Play(1);
