@@ -86,14 +86,13 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 		switch (_type1) 
 		{
 		case Product_Type1.Pan_Burrito:
-			// The first time, the current in-memory level is stored as the saved value. After
-			// that, the saved value overwrites the in-memory one, so stored progress wins over
-			// defaults.
+			// The first time, rank 1 is stored as the saved value. The saved value then
+			// overwrites the in-memory one, which may hold the first restaurant's ranks.
 			if(!PlayerPrefs.HasKey("Pan1Up")) 
 			{
-				PlayerPrefs.SetInt("Pan1Up",GameSetting.Round_Pan_Num);
+				PlayerPrefs.SetInt("Pan1Up",1);
 			}
-			else GameSetting.Round_Pan_Num=PlayerPrefs.GetInt("Pan1Up");
+			GameSetting.Round_Pan_Num=PlayerPrefs.GetInt("Pan1Up");
 			// Markers add up: for level 2, markers 0 and 1 are on and marker 2 is off. Level 0
 			// shows none.
 			for(int i=0;i<3;i++)
@@ -129,8 +128,8 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			}
 			break;
 		case Product_Type1.Pan_Taco:
-			if(!PlayerPrefs.HasKey("Pan2Up")) PlayerPrefs.SetInt("Pan2Up",GameSetting.Square_Pan_Num);
-			else GameSetting.Square_Pan_Num=PlayerPrefs.GetInt("Pan2Up");
+			if(!PlayerPrefs.HasKey("Pan2Up")) PlayerPrefs.SetInt("Pan2Up",1);
+			GameSetting.Square_Pan_Num=PlayerPrefs.GetInt("Pan2Up");
 			
 			for(int i=0;i<3;i++)
 			{
@@ -163,8 +162,8 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			}
 			break;
 		case Product_Type1.Dish_Burrito:
-			if(!PlayerPrefs.HasKey("Disk1Up")) PlayerPrefs.SetInt("Disk1Up",GameSetting.Dish_Bugger_Num);
-			else GameSetting.Dish_Bugger_Num=PlayerPrefs.GetInt("Disk1Up");
+			if(!PlayerPrefs.HasKey("Disk1Up")) PlayerPrefs.SetInt("Disk1Up",1);
+			GameSetting.Dish_Bugger_Num=PlayerPrefs.GetInt("Disk1Up");
 			for(int i=0;i<3;i++)
 			{
 				if(i<GameSetting.Dish_Bugger_Num) DishBurrito[i].SetActive(true);
@@ -195,8 +194,8 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			}
 			break;
 		case Product_Type1.Dish_Taco:
-			if(!PlayerPrefs.HasKey("Disk2Up"))  PlayerPrefs.SetInt("Disk2Up",GameSetting.Dish_Hotdog_Num);
-			else GameSetting.Dish_Hotdog_Num=PlayerPrefs.GetInt("Disk2Up");
+			if(!PlayerPrefs.HasKey("Disk2Up"))  PlayerPrefs.SetInt("Disk2Up",1);
+			GameSetting.Dish_Hotdog_Num=PlayerPrefs.GetInt("Disk2Up");
 			for(int i=0;i<3;i++)
 			{
 				if(i<GameSetting.Dish_Hotdog_Num) DishTaco[i].SetActive(true);

@@ -140,6 +140,23 @@ public class UpgradeTests : GameTest
 	}
 
 	[Fact]
+	public void TheSecondRestaurantsPansStartAtOneWhenOpenedFromTheMap()
+	{
+		PlayerPrefs.SetInt("TutorialRes2Day1", 1);
+		OpenUpgrade(20);
+		Buy("Round_Pan");
+		Assert.Equal(2, PlayerPrefs.GetInt("Pan1"));
+		Player.Tap("btnBack");
+		Player.Wait(4f);
+		Player.Tap("LevelScreen/btnClose");
+		Player.Tap("btnUpgradeRest2");
+		Player.Wait(3.5f);
+		Assert.Equal(5, Engine.SceneIndex);
+		Assert.False(Shown("Pan_Burrito/Lv2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Pan1Up"));
+	}
+
+	[Fact]
 	public void UpgradeTutorialOnLevelFiveBuysTheFreePan()
 	{
 		OpenUpgrade(5, false);
