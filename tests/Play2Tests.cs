@@ -225,6 +225,26 @@ public class Play2Tests : GameTest
 	}
 
 	[Fact]
+	public void TheSaladUpgradeRaisesWhatABurritoWithSaladPays()
+	{
+		PlayerPrefs.SetInt("SaladUp", 2);
+		PlayerPrefs.Save();
+		Fresh.Start(Data);
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(31);
+		Player.Tap("Kitchen/Dish");
+		Player.Tap("Kitchen/Burrito");
+		Player.Wait(7.1f);
+		Player.Tap("Kitchen/Cheese");
+		Player.Wait(3.1f);
+		Player.Tap("Tutorial4/BurritoPan0(Clone)");
+		Player.Tap("Kitchen/Salad");
+		var customer = Customer();
+		Player.Drag("Tutorial7/btnDish1", PathOf(customer));
+		Assert.Equal("+18", Fresh.Text(PathOf(customer._target) + "/Coin/txtCoins"));
+	}
+
+	[Fact]
 	public void BurntFoodIsBinnedForThreeCoins()
 	{
 		PlayAfterTutorials(31);
@@ -254,6 +274,23 @@ public class Play2Tests : GameTest
 		PlayerPrefs.SetInt("TutorialRes2Day2", 1);
 		BurnUntilLost(39, "Meat", "MeatPan0");
 		BurnUntilLost(37, "Burrito");
+	}
+
+	[Fact]
+	public void TheBinUsedOnALevelIsNotHeldAgainstTheNext()
+	{
+		PlayAfterTutorials(33);
+		WaitFor(() => Food("Drinks/Soda") == 12);
+		Player.Drag("Drinks/Soda", "Kitchen/RecycleBin");
+		Assert.True(DragButton1.ItemsRecycleBin);
+		Player.Tap("btnPause");
+		Player.Tap("PopupPause/btnBackMap");
+		Player.Tap("LostHeart/btnYes");
+		Player.Wait(3.5f);
+		Play(18);
+		Player.Wait(1);
+		Assert.False(Player.Find("GameLost").activeSelf);
+		Assert.Equal(2, GameConstan.GetHeart());
 	}
 
 	[Fact]

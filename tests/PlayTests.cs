@@ -341,6 +341,24 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void AReplayedLevelKeepsItsBestStars()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		PlayWithBoosts(1, "DoubleCoin");
+		ServeAll(3);
+		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
+		Assert.Equal(3, PlayerPrefs.GetInt("numberStar1"));
+		Player.Wait(3.5f);
+		Player.Tap("btnGreat");
+		Player.Wait(4);
+		Play(1);
+		GameSetting.STAR3 = int.MaxValue;
+		ServeAll(3);
+		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
+		Assert.Equal(3, PlayerPrefs.GetInt("numberStar1"));
+	}
+
+	[Fact]
 	public void OutOfCustomersThreeMoreCostTwoGemsElseTheLevelIsLostForAHeart()
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
@@ -500,6 +518,20 @@ public class PlayTests : GameTest
 		Player.Wait(25);
 		Assert.True(first);
 		Assert.False(second);
+	}
+
+	[Fact]
+	public void TheCupcakeIsNotSpentOnAServedCustomerWalkingOut()
+	{
+		PlayerPrefs.SetInt("TutorialDay1", 1);
+		Play(1);
+		var first = Customer();
+		WaitFor(() => Object.FindObjectsOfType<PlayerController>().Count(c => c.menuOrder.gameObject.activeSelf) == 2);
+		var second = Object.FindObjectsOfType<PlayerController>().Single(c => c != first);
+		Serve(first, Order(first)[0]);
+		Player.Tap("CupCake");
+		Assert.True(first);
+		Assert.True(second._timeLeft < 0.1f);
 	}
 
 	[Fact]
