@@ -345,7 +345,7 @@ public class PlayTests : GameTest
 	{
 		PlayerPrefs.SetInt("TutorialDay1", 1);
 		PlayWithBoosts(1, "DoubleCoin");
-		ServeAll(3);
+		ServeAll(3, Serve);
 		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
 		Assert.Equal(3, PlayerPrefs.GetInt("numberStar1"));
 		Player.Wait(3.5f);
@@ -353,7 +353,7 @@ public class PlayTests : GameTest
 		Player.Wait(4);
 		Play(1);
 		GameSetting.STAR3 = int.MaxValue;
-		ServeAll(3);
+		ServeAll(3, Serve);
 		WaitFor(() => Player.Find("GameWin").activeSelf, 5);
 		Assert.Equal(3, PlayerPrefs.GetInt("numberStar1"));
 	}
