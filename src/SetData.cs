@@ -119,23 +119,25 @@ public class SetData : MonoBehaviour
 		}
 	}
 	
-	public void resetUpgrade(){
-		// DeleteAll wipes every saved key but the downloaded settings, put back after it, so
-		// InitValue must run afterwards to put the defaults back into GameSetting.
+	// Wipes every saved key but the downloaded settings, which are put back after it.
+	void DeleteAll(){
 		string plist = PlayerPrefs.GetString(GameConstan.KEY_CONTENT_PLIST), path = PlayerPrefs.GetString(GameConstan.PATH_PLIST, GameConstan.LINK_PLIST);
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString(GameConstan.KEY_CONTENT_PLIST, plist);
 		PlayerPrefs.SetString(GameConstan.PATH_PLIST, path);
+	}
+
+	public void resetUpgrade(){
+		// DeleteAll wipes the saved keys, so InitValue must run afterwards to put the defaults
+		// back into GameSetting.
+		DeleteAll();
 		InitValue();
 		GameConstan.AddCoin(1000);
 	}
 	
 
 	public void ResetGame(){
-		string plist = PlayerPrefs.GetString(GameConstan.KEY_CONTENT_PLIST), path = PlayerPrefs.GetString(GameConstan.PATH_PLIST, GameConstan.LINK_PLIST);
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString(GameConstan.KEY_CONTENT_PLIST, plist);
-		PlayerPrefs.SetString(GameConstan.PATH_PLIST, path);
+		DeleteAll();
 		InitValue();
 		Database.ResetDatabase();
 		

@@ -269,11 +269,10 @@ public class Play2Tests : GameTest
 	[Fact]
 	public void LevelsWithoutBurningOrWithoutTheBinAreLostOnIt()
 	{
-		PlayerPrefs.SetInt("TutorialDay1", 1);
-		PlayerPrefs.SetInt("TutorialRes2Day1", 1);
-		PlayerPrefs.SetInt("TutorialRes2Day2", 1);
-		BurnUntilLost(39, "Meat", "MeatPan0");
-		BurnUntilLost(37, "Burrito");
+		PlayAfterTutorials(39);
+		BurnUntilLost("Meat", "MeatPan0");
+		Play(37);
+		BurnUntilLost("Burrito");
 	}
 
 	[Fact]

@@ -137,9 +137,8 @@ public class PlayTests : GameTest
 	}
 
 	// Burns the station's food and, given the pan, bins it: the level is lost on that and left for the map.
-	internal static void BurnUntilLost(int level, string station, string pan = null)
+	internal static void BurnUntilLost(string station, string pan = null)
 	{
-		Play(level);
 		Player.Tap("Kitchen/" + station);
 		Player.Wait(14.2f);
 		if (pan != null)
@@ -439,8 +438,10 @@ public class PlayTests : GameTest
 		PlayerPrefs.SetInt("TutorialDay1", 1);
 		PlayerPrefs.SetInt("TutorialBin", 1);
 		PlayerPrefs.SetInt("TutorialItemBurn", 1);
-		BurnUntilLost(15, "Meat", "RoundPan0");
-		BurnUntilLost(12, "Meat");
+		Play(15);
+		BurnUntilLost("Meat", "RoundPan0");
+		Play(12);
+		BurnUntilLost("Meat");
 	}
 
 	[Fact]
