@@ -92,7 +92,7 @@ public class AnimationNewMaterial: MonoBehaviour
 		LeanTween.scale(FoodManage.instance._hotdog1,new Vector3(1.2f,1.2f,1),0.3f).setUseEstimatedTime(true).setEase(LeanTweenType.easeInBack).setOnComplete (()=>{
 			LeanTween.scale(FoodManage.instance._hotdog1,Vector3.one ,0.3f).setOnComplete(()=>{
 				GameObject effect = Instantiate (Resources.Load ("Prefab/starUpgrade"), Vector3.one, Quaternion.identity) as GameObject;
-				effect.transform.parent = this.transform;
+				effect.transform.parent = FoodManage.instance._hotdog1.transform;
 				effect.transform.localScale = Vector3.one;
 				effect.transform.localPosition = Vector3.zero;
 				effect.SetActive(true);

@@ -136,7 +136,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 
 		}
 
-		// The reader is not closed before the connection is closed here.
+		_reader.Close();
 		_conn.Close();
 	}
 	void OnEnable()

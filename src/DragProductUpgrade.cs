@@ -731,6 +731,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 			_nameItem = _reader.GetString (5);
 			priceGem = _reader.GetInt32 (6);
 		}
+		_reader.Close ();
 		_conn.Close ();
 	}
 
@@ -1127,6 +1128,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
         {
             txt.text = _reader.GetInt32(2).ToString() ;
         }
+        _reader.Close();
         _conn.Close();
     }
 }

@@ -643,6 +643,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 		}
 		// Each query opens and closes its own connection through ConnectDB, so no connection stays
 		// open between calls.
+		_reader.Close();
 		_conn.Close();
 	}
 	/// <summary>
@@ -899,65 +900,63 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			break;
 		case Product_Type1.Burrito:
 			infoProduct._typeName=_type1;
-			// This case reads the level from BurgerUp, while OnEnable for the same type uses
-			// BurritoUp.
-			if(GameSetting.BurgerUp>0)
+			if(GameSetting.BurritoUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.BurgerUp,txt1);
+				ShowInfo(idProduct,GameSetting.BurritoUp,txt1);
 			}	else
 			{txt1.text="0";}
-			ShowInfo(idProduct,GameSetting.BurgerUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.BurritoUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Taco:
 			infoProduct._typeName=_type1;
-			if(GameSetting.HotdogUp>0)
+			if(GameSetting.TacoUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.HotdogUp,txt1);
+				ShowInfo(idProduct,GameSetting.TacoUp,txt1);
 			}else
 			{txt1.text="0";}
-			ShowInfo(idProduct,GameSetting.HotdogUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.TacoUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Meat:
 			infoProduct._typeName=_type1;
-			if(GameSetting.MeatUp>0){
-				ShowInfo(idProduct,GameSetting.MeatUp,txt1);
+			if(GameSetting.Meat2Up>0){
+				ShowInfo(idProduct,GameSetting.Meat2Up,txt1);
 			}	else
 			{txt1.text="0";}
-			ShowInfo(idProduct,GameSetting.MeatUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.Meat2Up+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Cheese:
 			infoProduct._typeName=_type1;
-			if(GameSetting.SausageUp>0){
-				ShowInfo(idProduct,GameSetting.SausageUp,txt1);
+			if(GameSetting.Cheese2Up>0){
+				ShowInfo(idProduct,GameSetting.Cheese2Up,txt1);
 			}	else
 			{txt1.text="0";}
-			ShowInfo(idProduct,GameSetting.SausageUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.Cheese2Up+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Guacaole:
 			infoProduct._typeName=_type1;
-			if(GameSetting.TomatoUp>0){
-				ShowInfo(idProduct,GameSetting.TomatoUp,txt1);
+			if(GameSetting.GuacaoleUp>0){
+				ShowInfo(idProduct,GameSetting.GuacaoleUp,txt1);
 			}	else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.TomatoUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.GuacaoleUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Chilli:
 			infoProduct._typeName=_type1;
-			if(GameSetting.ChetkupUp>0)
+			if(GameSetting.ChilliUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.ChetkupUp,txt1);
+				ShowInfo(idProduct,GameSetting.ChilliUp,txt1);
 			}	else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.ChetkupUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.ChilliUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Coke:
@@ -970,62 +969,62 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			break;
 		case Product_Type1.Soda:
 			infoProduct._typeName=_type1;
-			if(GameSetting.SodaUp>0)
+			if(GameSetting.Soda2Up>0)
 			{
-				ShowInfo(idProduct,GameSetting.SodaUp,txt1);
+				ShowInfo(idProduct,GameSetting.Soda2Up,txt1);
 			}	else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.SodaUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.Soda2Up+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Yorgurt:
 			infoProduct._typeName=_type1;
-			if(GameSetting.CheeseUp>0)
+			if(GameSetting.YorgurtUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.CheeseUp,txt1);
+				ShowInfo(idProduct,GameSetting.YorgurtUp,txt1);
 			}	else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.CheeseUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.YorgurtUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Salad:
 			infoProduct._typeName=_type1;
-			if(GameSetting.LettuceUp>0)
+			if(GameSetting.SaladUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.LettuceUp,txt1);
+				ShowInfo(idProduct,GameSetting.SaladUp,txt1);
 			}else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.LettuceUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.SaladUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.MachineNacho:
 			infoProduct._typeName=_type1;
-			if(GameSetting.MachineUp>0)
+			if(GameSetting.MachineNachoUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.MachineUp,txt1);
+				ShowInfo(idProduct,GameSetting.MachineNachoUp,txt1);
 			}else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.MachineUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.MachineNachoUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		case Product_Type1.Nacho:
 			infoProduct._typeName=_type1;
-			if(GameSetting.FriedUp>0)
+			if(GameSetting.NachoUp>0)
 			{
-				ShowInfo(idProduct,GameSetting.FriedUp,txt1);
+				ShowInfo(idProduct,GameSetting.NachoUp,txt1);
 			}else
 			{
 				txt1.text="0";
 			}
-			ShowInfo(idProduct,GameSetting.FriedUp+1,txt2);
+			ShowInfo(idProduct,GameSetting.NachoUp+1,txt2);
 			infoProduct.setNew=int.Parse(txt2.text);
 			break;
 		}
@@ -1048,6 +1047,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 		{
 			txt.text=_reader.GetInt32(2).ToString();
 		}
+		_reader.Close();
 		_conn.Close();
 	}
 }

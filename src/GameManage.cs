@@ -405,9 +405,7 @@ public class GameManage : MonoBehaviour
 			return;
 		}
 			
-		// idSpawnpoint alternates between spawn points 0 and 1; it is incremented again at the
-		// end, so together with the wrap here consecutive calls step 1, 1, ... unless the tutorial
-		// forces 0.
+		// idSpawnpoint alternates between spawn points 0 and 1 unless the tutorial forces 0.
 		idSpawnpoint++;
 		if(idSpawnpoint > 1)
 			idSpawnpoint = 0;
@@ -537,7 +535,6 @@ public class GameManage : MonoBehaviour
 			}
 			break;
 		}
-		idSpawnpoint++;
 
 		// Cycles through the customer prefabs in order, wrapping at Player.Length; indexCustomer
 		// is this index plus one, so it runs from 1 to Player.Length.
@@ -552,7 +549,7 @@ public class GameManage : MonoBehaviour
     // Update is called once per frame
 	void Update () 
 	{
-		if (Input.GetKey (KeyCode.Home)) {
+		if (Input.GetKeyDown (KeyCode.Home)) {
 			GameSetting.PopupAlertConfirm("Home key", "you are clicking on home key", "Ok");
 		}
 		coutTimeCombo += Time.deltaTime;

@@ -113,9 +113,8 @@ public class GoalPopup : MonoBehaviour, IPointerDownHandler {
                 imgConis.sprite = Resources.Load<Sprite>("Icon/dish-spoon");
                 imgIcon.sprite = Resources.Load<Sprite>("Icon/icontr");
                 break;
-            // This case sets no finish text, so the label keeps whatever the prefab or an earlier
-            // enable left in it.
             case 13:
+                finish.text = "" + GameSetting.CUS_NUM;
                 imgConis.sprite = Resources.Load<Sprite>("Icon/heart");
                 imgIcon.sprite = Resources.Load<Sprite>("Icon/no-angry");
                 break;

@@ -101,10 +101,10 @@ public class ItemBoostShop : MonoBehaviour {
             case KindBoost.Boost3:
                 info.textContent.text = "Reduce cooking time in half.";
                 break;
-            // For the heart boost the title is replaced and the description text keeps whatever
-            // was set by the previous ShowInfo call.
+            // For the heart boost the title is replaced and the description is left empty.
             case KindBoost.BoostHeart:
                 info.title.text = "Get a Life!";
+                info.textContent.text = "";
                 break;
             default:
                 break;

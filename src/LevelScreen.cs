@@ -34,6 +34,7 @@ public class LevelScreen : MonoBehaviour {
 
 	public void Closed()
     {
+	    LeanTween.cancel(gameObject);
 	    _FBFunctions.SetActive(false);
 	    blue.enabled = false;
         // Estimated time keeps the close tween running even when Time.timeScale is zero.
@@ -322,9 +323,8 @@ public class LevelScreen : MonoBehaviour {
                     GameConstan.activeUpgrade = true;
                     break;
                 }
-                // This runs on every fully upgraded item before the first one that is not, so the
-                // flag is already set even if a later item stops the scan.
-                PlayerPrefs.SetInt("UpgradeAllRestaurant1", 1);
+                // The flag is set once the last item is reached, so every item is at 3 or above.
+                if (i == listItemUpgrade1.Length - 1) PlayerPrefs.SetInt("UpgradeAllRestaurant1", 1);
                 continue;
             }
         }
@@ -346,7 +346,7 @@ public class LevelScreen : MonoBehaviour {
                     GameConstan.activeUpgrade = true;
                     break;
                 }
-                PlayerPrefs.SetInt("UpgradeAllRestaurant2", 1);
+                if (i == listItemUpgrade2.Length - 1) PlayerPrefs.SetInt("UpgradeAllRestaurant2", 1);
                 continue;
             }
         }

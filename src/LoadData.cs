@@ -342,6 +342,7 @@ public class LoadData : MonoBehaviour
             // item's cook time.
             gtri = _reader.GetInt32(2);
         }
+        _reader.Close();
         _conn.Close();
     }
 
@@ -366,6 +367,7 @@ public class LoadData : MonoBehaviour
         {
             CurResultNumber = _reader.GetInt32(0);
         }
+        _reader.Close();
         _conn.Close();
     }
 
@@ -381,6 +383,7 @@ public class LoadData : MonoBehaviour
             // Only the Level 1 row is read, so the combo time is global.
             GameSetting.timeCoutCombo = _reader.GetFloat(2);
         }
+        _reader.Close();
         _conn.Close();
     }
 

@@ -119,6 +119,7 @@ public class MisionManage : MonoBehaviour {
 		Debug.Log ("show mission number done " + _numberMisionDone);
         
 
+       _reader.Close();
        _conn.Close();
     }
 

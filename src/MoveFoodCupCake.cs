@@ -19,7 +19,7 @@ public class MoveFoodCupCake : MonoBehaviour {
 
     void onComplete()
     {
-        // Destroying this leaves the empty parent behind.
-        Destroy(gameObject);
+        // Destroying the wrapper parent also removes this object under it.
+        Destroy(transform.parent.gameObject);
     }
 }

@@ -274,9 +274,6 @@ public class SetInfoProduct : MonoBehaviour {
 							
 						});
 					});
-					// Stops at the matching tile, so tiles after it are not refreshed in this
-					// pass.
-					break;
 				}
 			}
 			bgBlack.SetActive(false);

@@ -98,7 +98,6 @@ public class SetInfoProduct1 : MonoBehaviour {
 							}
 						});
 					});
-					break;
 				}
 			}
 			bgBlack.SetActive(false);

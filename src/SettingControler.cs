@@ -107,7 +107,7 @@ public class SettingControler : MonoBehaviour
 
     public void PostScore()
     {
-        if (!AccessToken.CurrentAccessToken.Permissions.Contains(publishPermission[0]))
+        if (!FB.IsLoggedIn || !AccessToken.CurrentAccessToken.Permissions.Contains(publishPermission[0]))
         {
             GetPublishPermission();
         }
@@ -121,7 +121,7 @@ public class SettingControler : MonoBehaviour
     {
         FB.LogInWithPublishPermissions(publishPermission, (loginResult) =>
         {
-            if (AccessToken.CurrentAccessToken.Permissions.Contains(publishPermission[0]))
+            if (FB.IsLoggedIn && AccessToken.CurrentAccessToken.Permissions.Contains(publishPermission[0]))
             {
                 if (string.IsNullOrEmpty(loginResult.Error) && !loginResult.Cancelled)
                 {

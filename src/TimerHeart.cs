@@ -20,10 +20,10 @@ public class TimerHeart : MonoBehaviour
     public static bool isCoutingTimer;
     private int maxHeart;
     /// <summary>
-    /// Scale on all refill times: 0.1 in test mode, otherwise 1; it stays at its default of 0 if
+    /// Scale on all refill times: 0.1 in test mode, otherwise 1; it stays at its default of 1 if
     /// the plist was never downloaded.
     /// </summary>
-    public static float indexTime;
+    public static float indexTime = 1;
     private bool isTestMode;
     private string path = string.Empty;
     void Start()
@@ -248,6 +248,7 @@ public class TimerHeart : MonoBehaviour
             // the last one wins.
             timeCoutHeart = (float)_reader.GetInt32(3) * 60;
         }
+        _reader.Close();
         _conn.Close();
     }
     private void ConnectDB()

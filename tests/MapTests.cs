@@ -95,6 +95,23 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
+	public void ARestaurantIsMarkedFullyUpgradedOnlyWhenAllItsItemsAreAtThree()
+	{
+		PlayerPrefs.SetInt("Levels", 31);
+		PlayerPrefs.SetInt("TutorialUpgrade", 1);
+		PlayerPrefs.SetInt("Pan1", 3);
+		PlayerPrefs.SetInt("Pan1Up", 3);
+		Fresh.ToMap();
+		Player.Tap("Grid/Level6");
+		Assert.True(Player.Find("textUpgrade").activeSelf);
+		Assert.False(PlayerPrefs.HasKey("UpgradeAllRestaurant1"));
+		Player.Tap("LevelScreen/btnClose");
+		Player.Wait(0.5f);
+		Player.Tap("Grid/Level31");
+		Assert.False(PlayerPrefs.HasKey("UpgradeAllRestaurant2"));
+	}
+
+	[Fact]
 	public void LevelsOfTheSecondRestaurantPlayInSceneSix()
 	{
 		PlayerPrefs.SetInt("Levels", 31);

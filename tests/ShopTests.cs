@@ -328,6 +328,9 @@ public class ShopTests : GameTest
 		Player.Tap("Setting/btnFacebook");
 		Assert.False(FB.IsLoggedIn);
 		Assert.False(PlayerPrefs.HasKey("isLoginFB"));
+		// Posting the score signed out asks to sign in with the publish permission first.
+		Assert.Contains("FB.API POST /me/scores", Printed(() => Player.Find("Setting").GetComponent<SettingControler>().PostScore()));
+		Assert.True(FB.IsLoggedIn);
 
 		Assert.Matches(@"OpenURL: mailto:support@studio\.example\?subject=Feedback(%20\w*)+\.&body=", Printed(() => Player.Tap("btnSupport")));
 		Player.Tap("Setting/btnComingSoon");

@@ -137,6 +137,9 @@ public class UpgradeTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("Pan1Up"));
 		Assert.Equal(1, PlayerPrefs.GetInt("BurritoUp"));
 		Assert.Equal(new[] { 3, 3, 3, 2 }, new[] { GameSetting.HotdogUp, GameSetting.MeatUp, GameSetting.CheeseUp, GameSetting.TacoUp });
+		// Opened without a tap, the yogurt's popup shows its own rank 1 and 2 values, not the cheese's.
+		Player.Find("Yorgurt").GetComponent<DragProductUpgrade1>().ClickItem();
+		Assert.Equal(new[] { "3", "5" }, new[] { Text("InfoProduct/txt1"), Text("InfoProduct/txt2") });
 	}
 
 	[Fact]

@@ -72,6 +72,11 @@ public class LeanTween : MonoBehaviour
 		return Add(gameObject, "rotate", -1, from, from + new Vector3(Turn(to.x - from.x), Turn(to.y - from.y), Turn(to.z - from.z)), time);
 	}
 
+	public static void cancel(GameObject gameObject)
+	{
+		tweens.RemoveAll(tween => tween.target == gameObject);
+	}
+
 	static float Turn(float angle)
 	{
 		angle %= 360f;

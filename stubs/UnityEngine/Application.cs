@@ -53,8 +53,9 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; set; }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
+		static readonly Dictionary<KeyCode, int> pressed = new Dictionary<KeyCode, int>();
+		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && pressed[key] == Time.frameCount; }
+		public static void SetKey(KeyCode key, bool down) { if (!down) held.Remove(key); else if (held.Add(key)) pressed[key] = Time.frameCount + 1; }
 	}
 
 	public static class SystemInfo
