@@ -275,8 +275,9 @@ public class PlayTests : GameTest
 			PlayerPrefs.SetInt("PlayerHeart", 3);
 			Play(level);
 			int goal = GameSetting.isFinish;
-			string end = new[] { 5, 8, 13, 14 }.Contains(goal) ? "GameLost" : new[] { 2, 6, 7, 8, 10 }.Contains(goal) ? "NeedTimeBuy" : "NeedCusBuy";
-			Assert.Equal("" + Fresh.Sql(Data, "select " + (new[] { 2, 6, 7, 8, 10 }.Contains(goal) ? "TIME_LEVEL" : "CUS_NUM") + " from GamePlay where LEVELS = " + level), Fresh.Text("GoalPopup/finish"));
+			bool timed = new[] { 2, 6, 7, 8, 10 }.Contains(goal);
+			string end = new[] { 5, 8, 13, 14 }.Contains(goal) ? "GameLost" : timed ? "NeedTimeBuy" : "NeedCusBuy";
+			Assert.Equal("" + Fresh.Sql(Data, "select " + (timed ? "TIME_LEVEL" : "CUS_NUM") + " from GamePlay where LEVELS = " + level), Fresh.Text("GoalPopup/finish"));
 			WaitFor(() => new[] { "GameLost", "NeedTimeBuy", "NeedCusBuy" }.Any(p => Player.Find(p).activeSelf), 300);
 			Assert.True(Player.Find(end).activeSelf, "level " + level);
 			if (end != "GameLost")

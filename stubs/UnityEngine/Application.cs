@@ -52,8 +52,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		public static Vector3 mousePosition { get; set; }
 		static readonly Dictionary<KeyCode, int> pressed = new Dictionary<KeyCode, int>();
+		public static Vector3 mousePosition { get; set; }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && pressed[key] == Time.frameCount; }
 		public static void SetKey(KeyCode key, bool down) { if (!down) held.Remove(key); else if (held.Add(key)) pressed[key] = Time.frameCount + 1; }
 	}
