@@ -6,11 +6,11 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene(1, () => Menu());
-		Engine.RegisterScene(2, () => Map());
-		Engine.RegisterScene(3, () => Play(1));
-		Engine.RegisterScene(4, () => Upgrade(1));
-		Engine.RegisterScene(5, () => Upgrade(2));
-		Engine.RegisterScene(6, () => Play(2));
+		Engine.RegisterScene(GameConstan.id_scene_map, () => Map());
+		Engine.RegisterScene(GameConstan.id_scene_gameplay, () => Play(1));
+		Engine.RegisterScene(GameConstan.id_scene_upgrade, () => Upgrade(1));
+		Engine.RegisterScene(GameConstan.id_scene_upgrade_1, () => Upgrade(2));
+		Engine.RegisterScene(GameConstan.id_scene_gameplay_1, () => Play(2));
 		MenuPrefabs();
 		MapPrefabs();
 		PlayPrefabs();
