@@ -66,7 +66,7 @@ public static partial class Scenes
 	}
 
 	// Three pans, each with the food on it (its first child, animated while it cooks) and its clock with its sound.
-	static GameObject[] Pans2(GameObject kitchen, string name, string food, string id, F function)
+	static GameObject[] Pans2(GameObject kitchen, string name, string food, string idField, F function)
 	{
 		return Enumerable.Range(0, 3).Select(i =>
 		{
@@ -74,7 +74,7 @@ public static partial class Scenes
 			Build.Add<Animator>(PlayImage(pan, food, false));
 			var clock = PlayImage(pan, "Clock", false);
 			Build.Add<TimeCooking1>(clock, "audio", clock);
-			Build.Add<DragButton1>(pan, "FoodID", function, id, i);
+			Build.Add<DragButton1>(pan, "FoodID", function, idField, i);
 			return pan;
 		}).ToArray();
 	}
