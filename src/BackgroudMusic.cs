@@ -15,7 +15,7 @@ public class BackgroudMusic : MonoBehaviour {
 		// The instance is set in Start, so Intance is null for anything reading it before then.
 		_intance = this;
 		// Levels below 31 use the burger music and later levels the Mexican music.
-		if (GameSetting.Num_Levels < 31) {
+		if (GameSetting.Num_Levels < GameConstan.levelRestaurant2) {
 			audioSouce.clip = Resources.Load<AudioClip>("ResSoundBurger/gameplay_music_1");  
 		}else{
 			audioSouce.clip = Resources.Load<AudioClip>("ResSoundMexican/mexican_gameplay_music");  
