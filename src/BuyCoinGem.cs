@@ -123,9 +123,9 @@ public class BuyCoinGem : MonoBehaviour {
 	
 	public void StartterPackShow ()
 	{
-		GameObject _freePanel = Instantiate (Resources.Load ("Prefab/StarterPack")) as GameObject;
-		_freePanel.transform.SetParent (this.transform);
-		_freePanel.transform.localPosition = Vector3.zero;
-		_freePanel.transform.localScale = Vector3.one;
+		GameObject _starterPack = Instantiate (Resources.Load ("Prefab/StarterPack")) as GameObject;
+		_starterPack.transform.SetParent (this.transform);
+		_starterPack.transform.localPosition = Vector3.zero;
+		_starterPack.transform.localScale = Vector3.one;
 	}
 }
