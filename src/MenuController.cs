@@ -152,9 +152,8 @@ public class MenuController : MonoBehaviour {
 		// Re-reads the cached plist; throws if AdsOnMenu is absent.
 		Dictionary<string, object> dict = (Dictionary<string, object>)Plist.readPlistSource (PlayerPrefs.GetString ("KEY_CONTENT_PLIST"));
 		PlayerPrefs.SetString ("AdsOnMenu", dict ["AdsOnMenu"].ToString ());
-		string Check_Play_Ads_Menu = PlayerPrefs.GetString ("AdsOnMenu");
 		// Only the exact text "ON" enables the menu interstitial.
-		if (Check_Play_Ads_Menu == "ON") {
+		if (PlayerPrefs.GetString ("AdsOnMenu") == "ON") {
 			AdsController.instance.ShowAdMobInter (AdsController.AdLocation.Loading);
 		}
 	}
