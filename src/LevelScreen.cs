@@ -176,7 +176,7 @@ public class LevelScreen : MonoBehaviour {
     public void afterLoading()
     {
         // This loads build index 2 directly; the scene field is not used here.
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(GameConstan.id_scene_map);
         SoundManager.instance.SoundButtonClick();
     }
 		
@@ -229,11 +229,11 @@ public class LevelScreen : MonoBehaviour {
         // restaurant split used for the upgrade keys.
         if (GameSetting.Num_Levels < 31)
         {
-            loadingDay(transform.root, 3, 3);
+            loadingDay(transform.root, 3, GameConstan.id_scene_gameplay);
         }
         else
         {
-            loadingDay(transform.root, 3, 6);
+            loadingDay(transform.root, 3, GameConstan.id_scene_gameplay_1);
         }
 		// Each wave entry is checked on its own because any of them can be destroyed or
 		// unassigned. The array itself must hold at least three entries.
@@ -251,11 +251,11 @@ public class LevelScreen : MonoBehaviour {
         // Scene 4 is the upgrade screen for restaurant 1 and scene 5 for restaurant 2.
         if (GameSetting.Num_Levels < 31)
         {
-            loadingDay(transform.root, 3, 4);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
         else
         {
-            loadingDay(transform.root, 3, 5);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         }
 
 		SoundManager.instance.SoundButtonClick();

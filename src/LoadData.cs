@@ -168,11 +168,11 @@ public class LoadData : MonoBehaviour
     {
         if (GameSetting.Num_Levels < 31)
         {
-            loadingDay(transform.root, 3, 4);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
         else
         {
-            loadingDay(transform.root, 3, 5);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         }
         SoundManager.instance.SoundButtonClick();
     }
@@ -180,7 +180,7 @@ public class LoadData : MonoBehaviour
     public void ScreenUpgrade1()
     {
         
-        loadingDay(transform.root, 3, 5);
+        loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         SoundManager.instance.SoundButtonClick();
     }
  
