@@ -112,7 +112,7 @@ public class LevelScreen : MonoBehaviour {
 
         // Levels 1 to 30 use the first restaurant's pan and dish keys; level 31 and above use the
         // "Up" keys of the second restaurant. Both default to 1.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
             GameSetting.Round_Pan_Num = PlayerPrefsX.GetInt("Pan1", 1);
             GameSetting.Dish_Bugger_Num = PlayerPrefsX.GetInt("Disk1", 1);
@@ -227,7 +227,7 @@ public class LevelScreen : MonoBehaviour {
 
         // Scene 3 is gameplay for levels 1 to 30 and scene 6 for levels 31 and above, matching the
         // restaurant split used for the upgrade keys.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
             loadingDay(transform.root, 3, GameConstan.id_scene_gameplay);
         }
@@ -249,7 +249,7 @@ public class LevelScreen : MonoBehaviour {
     {
         _FBFunctions.SetActive(false);
         // Scene 4 is the upgrade screen for restaurant 1 and scene 5 for restaurant 2.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
             loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
@@ -301,7 +301,7 @@ public class LevelScreen : MonoBehaviour {
 
     void ActiveItMeUpgrade()
     {
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
 
             // Upgrade keys for restaurant 1. An item counts as fully upgraded at level 3 or above,

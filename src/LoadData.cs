@@ -166,7 +166,7 @@ public class LoadData : MonoBehaviour
 
     public void ScreenUpgrade()
     {
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
             loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
