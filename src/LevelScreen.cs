@@ -67,7 +67,7 @@ public class LevelScreen : MonoBehaviour {
 	    // The upgrade button shows once the upgrade tutorial has been seen, or on level 5 where
 	    // that tutorial runs; otherwise it stays hidden. The lock object is hidden in both
 	    // branches.
-	    if (PlayerPrefs.HasKey("TutorialUpgrade") || GameSetting.Num_Levels == 5)
+	    if (PlayerPrefs.HasKey("TutorialUpgrade") || GameSetting.Num_Levels == GameConstan.levelTutorialUpgrade)
 	    {
 	        lockUpgrade.SetActive(false);
             buttonUpgrade.SetActive(true);
@@ -131,7 +131,7 @@ public class LevelScreen : MonoBehaviour {
 
 	    // This is the exact opposite of the test that showed the upgrade button, so the tutorial
 	    // only starts on the first visit to level 5.
-	    if (!PlayerPrefs.HasKey("TutorialUpgrade") && GameSetting.Num_Levels == 5)
+	    if (!PlayerPrefs.HasKey("TutorialUpgrade") && GameSetting.Num_Levels == GameConstan.levelTutorialUpgrade)
 	    {
             TutorialUpgrade.isTutorial = true;
             StartCoroutine(CircleTutorialUpgrade());
@@ -317,7 +317,7 @@ public class LevelScreen : MonoBehaviour {
             for (int i = 0; i < listItemUpgrade1.Length; i++)
             {
                 // The first item below 3 turns on the upgrade hint and stops the scan.
-                if (PlayerPrefs.GetInt(listItemUpgrade1[i]) < 3)
+                if (PlayerPrefs.GetInt(listItemUpgrade1[i]) < GameConstan.MaxUpgrade)
                 {
                     MapController.instance.textUpgrade.SetActive(true);
                     GameConstan.activeUpgrade = true;
@@ -340,7 +340,7 @@ public class LevelScreen : MonoBehaviour {
 
             for (int i = 0; i < listItemUpgrade2.Length; i++)
             {
-                if (PlayerPrefs.GetInt(listItemUpgrade2[i]) < 3)
+                if (PlayerPrefs.GetInt(listItemUpgrade2[i]) < GameConstan.MaxUpgrade)
                 {
                     MapController.instance.textUpgrade.SetActive(true);
                     GameConstan.activeUpgrade = true;
