@@ -25,7 +25,7 @@ public class LoadData : MonoBehaviour
     public static bool fromUgrade;
 
     float FullLoading;
-    int gtri;
+    int cookTime;
 
     int CurResultNumber;
     void Start()
@@ -338,9 +338,9 @@ public class LoadData : MonoBehaviour
         _reader = _cmd.ExecuteReader();
         while (_reader.Read())
         {
-            // gtri keeps its last value when no row matches, so TimerCook can return another
+            // cookTime keeps its last value when no row matches, so TimerCook can return another
             // item's cook time.
-            gtri = _reader.GetInt32(2);
+            cookTime = _reader.GetInt32(2);
         }
         _reader.Close();
         _conn.Close();
@@ -350,7 +350,7 @@ public class LoadData : MonoBehaviour
     {
         LoadDataUpgrade(id, index);
 
-        return gtri;
+        return cookTime;
     }
 
     //Ham dung de load mission
