@@ -139,7 +139,7 @@ public class LevelScreen : MonoBehaviour {
 	    else
 	    {
 	        TutorialUpgrade.isTutorial = false;
-            ActiveItMeUpgrade();
+            ActiveItemUpgrade();
         }
 
     }
@@ -299,7 +299,7 @@ public class LevelScreen : MonoBehaviour {
 		}
 	}
 
-    void ActiveItMeUpgrade()
+    void ActiveItemUpgrade()
     {
         if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
