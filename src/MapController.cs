@@ -40,11 +40,11 @@ public class MapController : MonoBehaviour
         // pending.
         if (TutorialController.HasTutorial("TutorialSubHeart") || TutorialController.HasTutorial("TutorialBoost3"))
         {
-            GameObject boosHeart = Instantiate(Resources.Load("Prefab/Tutorial/TutorialMap"), Vector3.one, Quaternion.identity) as GameObject;
-            boosHeart.transform.parent = transform;
-            boosHeart.transform.localScale = Vector3.one;
-            boosHeart.transform.localPosition = Vector3.zero;
-            boosHeart.SetActive(true);
+            GameObject tutorialMap = Instantiate(Resources.Load("Prefab/Tutorial/TutorialMap"), Vector3.one, Quaternion.identity) as GameObject;
+            tutorialMap.transform.parent = transform;
+            tutorialMap.transform.localScale = Vector3.one;
+            tutorialMap.transform.localPosition = Vector3.zero;
+            tutorialMap.SetActive(true);
         }
         if (PlayerPrefs.HasKey("TutorialUpgrade"))
         {
