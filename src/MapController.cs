@@ -121,7 +121,7 @@ public class MapController : MonoBehaviour
     {
 
         StartCoroutine(LoadNewScene(timeAnimation, nextScene));
-        GameObject loadingPrefab = Instantiate(Resources.Load("Loading") as GameObject) as GameObject;
+        GameObject loadingPrefab = Instantiate(Resources.Load("Loading") as GameObject);
         loadingPrefab.transform.SetParent(transform);
         loadingPrefab.transform.localPosition = new Vector3(0, 0, 0);
         loadingPrefab.transform.localScale = new Vector3(1, 1, 1);
