@@ -394,11 +394,11 @@ public class GameConstan  {
 		return PlayerPrefs.GetInt("numberFastCook", 0);
 	}
 	public static void AddNumberFastCook(int number){
-		int curentDoubleCoin= GetNumberFastCook()+ number;
-		if (curentDoubleCoin < 0) {
-			curentDoubleCoin=0;
+		int curentFastCook= GetNumberFastCook()+ number;
+		if (curentFastCook < 0) {
+			curentFastCook=0;
 		}
-		PlayerPrefs.SetInt ("numberFastCook", curentDoubleCoin);
+		PlayerPrefs.SetInt ("numberFastCook", curentFastCook);
 	}
 	public static void isSaveStar(int star, string level){
 		PlayerPrefs.SetInt (level, star);
