@@ -249,20 +249,20 @@ public class GameSetting : MonoBehaviour {
 
 
 	public static void gemPopupShow() {
-		GameObject btnObj = Instantiate (Resources.Load ("Prefab/GemScreen") as GameObject);
+		GameObject popup = Instantiate (Resources.Load ("Prefab/GemScreen") as GameObject);
 		// Requires a GameObject named "Canvas" in the scene; otherwise Find returns null and this
 		// line throws.
-		btnObj.transform.parent = GameObject.Find ("Canvas").transform;
+		popup.transform.parent = GameObject.Find ("Canvas").transform;
 		// Reset after reparenting so the popup sits centred at its natural size inside the Canvas.
-		btnObj.transform.localPosition = Vector3.zero;
-		btnObj.transform.localScale = Vector3.one;
+		popup.transform.localPosition = Vector3.zero;
+		popup.transform.localScale = Vector3.one;
 	
 	}
 	public static void coinsPopupShow() {
-		GameObject btnObj = Instantiate (Resources.Load ("Prefab/CoinScreen") as GameObject);
-		btnObj.transform.parent = GameObject.Find ("Canvas").transform;
-		btnObj.transform.localPosition = Vector3.zero;
-		btnObj.transform.localScale = Vector3.one;
+		GameObject popup = Instantiate (Resources.Load ("Prefab/CoinScreen") as GameObject);
+		popup.transform.parent = GameObject.Find ("Canvas").transform;
+		popup.transform.localPosition = Vector3.zero;
+		popup.transform.localScale = Vector3.one;
 
 	}
 }
