@@ -242,8 +242,7 @@ public class GameSetting : MonoBehaviour {
 		// Also stores the value in PlayerPrefs under the same key name, so it is still there after
 		// the call.
 		PlayerPrefs.SetString(nameKey,dict[nameKey].ToString());
-		string content = PlayerPrefs.GetString(nameKey);
-		return content;
+		return PlayerPrefs.GetString(nameKey);
 	}
 	/*--------------------------------------------------------------*/
 
