@@ -67,7 +67,7 @@ public class LevelScreen : MonoBehaviour {
 	    // The upgrade button shows once the upgrade tutorial has been seen, or on level 5 where
 	    // that tutorial runs; otherwise it stays hidden. The lock object is hidden in both
 	    // branches.
-	    if (PlayerPrefs.HasKey("TutorialUpgrade") || GameSetting.Num_Levels == 5)
+	    if (PlayerPrefs.HasKey("TutorialUpgrade") || GameSetting.Num_Levels == GameConstan.levelTutorialUpgrade)
 	    {
 	        lockUpgrade.SetActive(false);
             buttonUpgrade.SetActive(true);
@@ -112,7 +112,7 @@ public class LevelScreen : MonoBehaviour {
 
         // Levels 1 to 30 use the first restaurant's pan and dish keys; level 31 and above use the
         // "Up" keys of the second restaurant. Both default to 1.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
             GameSetting.Round_Pan_Num = PlayerPrefsX.GetInt("Pan1", 1);
             GameSetting.Dish_Bugger_Num = PlayerPrefsX.GetInt("Disk1", 1);
@@ -131,7 +131,7 @@ public class LevelScreen : MonoBehaviour {
 
 	    // This is the exact opposite of the test that showed the upgrade button, so the tutorial
 	    // only starts on the first visit to level 5.
-	    if (!PlayerPrefs.HasKey("TutorialUpgrade") && GameSetting.Num_Levels == 5)
+	    if (!PlayerPrefs.HasKey("TutorialUpgrade") && GameSetting.Num_Levels == GameConstan.levelTutorialUpgrade)
 	    {
             TutorialUpgrade.isTutorial = true;
             StartCoroutine(CircleTutorialUpgrade());
@@ -139,7 +139,7 @@ public class LevelScreen : MonoBehaviour {
 	    else
 	    {
 	        TutorialUpgrade.isTutorial = false;
-            ActiveItMeUpgrade();
+            ActiveItemUpgrade();
         }
 
     }
@@ -176,7 +176,7 @@ public class LevelScreen : MonoBehaviour {
     public void afterLoading()
     {
         // This loads build index 2 directly; the scene field is not used here.
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(GameConstan.id_scene_map);
         SoundManager.instance.SoundButtonClick();
     }
 		
@@ -227,13 +227,13 @@ public class LevelScreen : MonoBehaviour {
 
         // Scene 3 is gameplay for levels 1 to 30 and scene 6 for levels 31 and above, matching the
         // restaurant split used for the upgrade keys.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            loadingDay(transform.root, 3, 3);
+            loadingDay(transform.root, 3, GameConstan.id_scene_gameplay);
         }
         else
         {
-            loadingDay(transform.root, 3, 6);
+            loadingDay(transform.root, 3, GameConstan.id_scene_gameplay_1);
         }
 		// Each wave entry is checked on its own because any of them can be destroyed or
 		// unassigned. The array itself must hold at least three entries.
@@ -249,13 +249,13 @@ public class LevelScreen : MonoBehaviour {
     {
         _FBFunctions.SetActive(false);
         // Scene 4 is the upgrade screen for restaurant 1 and scene 5 for restaurant 2.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            loadingDay(transform.root, 3, 4);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
         else
         {
-            loadingDay(transform.root, 3, 5);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         }
 
 		SoundManager.instance.SoundButtonClick();
@@ -299,9 +299,9 @@ public class LevelScreen : MonoBehaviour {
 		}
 	}
 
-    void ActiveItMeUpgrade()
+    void ActiveItemUpgrade()
     {
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
 
             // Upgrade keys for restaurant 1. An item counts as fully upgraded at level 3 or above,
@@ -317,7 +317,7 @@ public class LevelScreen : MonoBehaviour {
             for (int i = 0; i < listItemUpgrade1.Length; i++)
             {
                 // The first item below 3 turns on the upgrade hint and stops the scan.
-                if (PlayerPrefs.GetInt(listItemUpgrade1[i]) < 3)
+                if (PlayerPrefs.GetInt(listItemUpgrade1[i]) < GameConstan.MaxUpgrade)
                 {
                     MapController.instance.textUpgrade.SetActive(true);
                     GameConstan.activeUpgrade = true;
@@ -340,7 +340,7 @@ public class LevelScreen : MonoBehaviour {
 
             for (int i = 0; i < listItemUpgrade2.Length; i++)
             {
-                if (PlayerPrefs.GetInt(listItemUpgrade2[i]) < 3)
+                if (PlayerPrefs.GetInt(listItemUpgrade2[i]) < GameConstan.MaxUpgrade)
                 {
                     MapController.instance.textUpgrade.SetActive(true);
                     GameConstan.activeUpgrade = true;

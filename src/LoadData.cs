@@ -25,7 +25,7 @@ public class LoadData : MonoBehaviour
     public static bool fromUgrade;
 
     float FullLoading;
-    int gtri;
+    int cookTime;
 
     int CurResultNumber;
     void Start()
@@ -166,13 +166,13 @@ public class LoadData : MonoBehaviour
 
     public void ScreenUpgrade()
     {
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            loadingDay(transform.root, 3, 4);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
         else
         {
-            loadingDay(transform.root, 3, 5);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         }
         SoundManager.instance.SoundButtonClick();
     }
@@ -180,7 +180,7 @@ public class LoadData : MonoBehaviour
     public void ScreenUpgrade1()
     {
         
-        loadingDay(transform.root, 3, 5);
+        loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         SoundManager.instance.SoundButtonClick();
     }
  
@@ -338,9 +338,9 @@ public class LoadData : MonoBehaviour
         _reader = _cmd.ExecuteReader();
         while (_reader.Read())
         {
-            // gtri keeps its last value when no row matches, so TimerCook can return another
+            // cookTime keeps its last value when no row matches, so TimerCook can return another
             // item's cook time.
-            gtri = _reader.GetInt32(2);
+            cookTime = _reader.GetInt32(2);
         }
         _reader.Close();
         _conn.Close();
@@ -350,7 +350,7 @@ public class LoadData : MonoBehaviour
     {
         LoadDataUpgrade(id, index);
 
-        return gtri;
+        return cookTime;
     }
 
     //Ham dung de load mission

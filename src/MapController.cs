@@ -40,11 +40,11 @@ public class MapController : MonoBehaviour
         // pending.
         if (TutorialController.HasTutorial("TutorialSubHeart") || TutorialController.HasTutorial("TutorialBoost3"))
         {
-            GameObject boosHeart = Instantiate(Resources.Load("Prefab/Tutorial/TutorialMap"), Vector3.one, Quaternion.identity) as GameObject;
-            boosHeart.transform.parent = transform;
-            boosHeart.transform.localScale = Vector3.one;
-            boosHeart.transform.localPosition = Vector3.zero;
-            boosHeart.SetActive(true);
+            GameObject tutorialMap = Instantiate(Resources.Load("Prefab/Tutorial/TutorialMap"), Vector3.one, Quaternion.identity) as GameObject;
+            tutorialMap.transform.parent = transform;
+            tutorialMap.transform.localScale = Vector3.one;
+            tutorialMap.transform.localPosition = Vector3.zero;
+            tutorialMap.SetActive(true);
         }
         if (PlayerPrefs.HasKey("TutorialUpgrade"))
         {
@@ -90,7 +90,7 @@ public class MapController : MonoBehaviour
         {
             // Waits 3 seconds for the loading animation before loading build index 4; index 5 is
             // used for the second restaurant.
-            loadingDay(transform.root, 3, 4);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
         }
         SoundManager.instance.SoundButtonClick();
     }
@@ -98,7 +98,7 @@ public class MapController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("TutorialRes2Day1"))
         {
-            loadingDay(transform.root, 3, 5);
+            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
         }
         SoundManager.instance.SoundButtonClick();
     }
@@ -121,7 +121,7 @@ public class MapController : MonoBehaviour
     {
 
         StartCoroutine(LoadNewScene(timeAnimation, nextScene));
-        GameObject loadingPrefab = Instantiate(Resources.Load("Loading") as GameObject) as GameObject;
+        GameObject loadingPrefab = Instantiate(Resources.Load("Loading") as GameObject);
         loadingPrefab.transform.SetParent(transform);
         loadingPrefab.transform.localPosition = new Vector3(0, 0, 0);
         loadingPrefab.transform.localScale = new Vector3(1, 1, 1);
