@@ -43,7 +43,7 @@ public class SetInfoProduct : MonoBehaviour {
         switch (_typeName)
         {
             case Product_Type.Round_Pan:
-                if (GameSetting.Round_Pan_Num == 3) return;
+                if (GameSetting.Round_Pan_Num == GameConstan.MaxUpgrade) return;
                 // Both currencies must cover the price; a zero price in either one always passes
                 // that check.
                 if (GameConstan.GetCoin() >= _price  && GameConstan.GetGem() >= _priceGem)
@@ -63,7 +63,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Square_Pan:
-                if (GameSetting.Square_Pan_Num == 3) return;
+                if (GameSetting.Square_Pan_Num == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.Square_Pan_Num++;
@@ -77,7 +77,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Dish_Bugger:
-                if (GameSetting.Dish_Bugger_Num == 3) return;
+                if (GameSetting.Dish_Bugger_Num == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.Dish_Bugger_Num++;
@@ -89,7 +89,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Dish_Hotdog:
-                if (GameSetting.Dish_Hotdog_Num == 3) return;
+                if (GameSetting.Dish_Hotdog_Num == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.Dish_Hotdog_Num++;
@@ -101,7 +101,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Burger:
-                if (GameSetting.BurgerUp == 3) return;
+                if (GameSetting.BurgerUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.BurgerUp++;
@@ -113,7 +113,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Hotdog:
-                if (GameSetting.HotdogUp == 3) return;
+                if (GameSetting.HotdogUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.HotdogUp++;
@@ -125,7 +125,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Meat:
-                if (GameSetting.MeatUp == 3) return;
+                if (GameSetting.MeatUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.MeatUp++;
@@ -137,7 +137,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Sausage:
-                if (GameSetting.SausageUp == 3) return;
+                if (GameSetting.SausageUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.SausageUp++;
@@ -149,7 +149,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Tomato:
-                if (GameSetting.TomatoUp == 3) return;
+                if (GameSetting.TomatoUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.TomatoUp++;
@@ -161,7 +161,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Chetkup:
-                if (GameSetting.ChetkupUp == 3) return;
+                if (GameSetting.ChetkupUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.ChetkupUp++;
@@ -173,7 +173,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Coke:
-                if (GameSetting.CokeUp == 3) return;
+                if (GameSetting.CokeUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.CokeUp++;
@@ -185,7 +185,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Soda:
-                if (GameSetting.SodaUp == 3) return;
+                if (GameSetting.SodaUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.SodaUp++;
@@ -197,7 +197,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Chesse:
-                if (GameSetting.CheeseUp == 3) return;
+                if (GameSetting.CheeseUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.CheeseUp++;
@@ -209,7 +209,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Lettuce:
-                if (GameSetting.LettuceUp == 3) return;
+                if (GameSetting.LettuceUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.LettuceUp++;
@@ -221,7 +221,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Machine:
-                if (GameSetting.MachineUp == 3) return;
+                if (GameSetting.MachineUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.MachineUp++;
@@ -233,7 +233,7 @@ public class SetInfoProduct : MonoBehaviour {
                 }
                 break;
             case Product_Type.Fried:
-                if (GameSetting.FriedUp == 3) return;
+                if (GameSetting.FriedUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.FriedUp++;
@@ -267,7 +267,7 @@ public class SetInfoProduct : MonoBehaviour {
 							AudioSource upgrade_sound_growing = star.GetComponent<AudioSource>();
 							upgrade_sound_growing.volume = SettingSoundMusic.volumSound;
 							// The growing sound plays only when this purchase reaches level 3.
-							if(numberIndex == 3){
+							if(numberIndex == GameConstan.MaxUpgrade){
 								upgrade_sound_growing.clip = Resources.Load<AudioClip>("Music/upgrade_sound_growing");
 								upgrade_sound_growing.Play();
 							}

@@ -50,7 +50,7 @@ public class SetInfoProduct1 : MonoBehaviour {
 	public void Upgrade(){
 		SoundManager.instance.SoundButtonClick();
 		ref int level = ref Level ();
-		if (level == 3) return;
+		if (level == GameConstan.MaxUpgrade) return;
 		int numberIndex = 0;
 		if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
 		{
@@ -92,7 +92,7 @@ public class SetInfoProduct1 : MonoBehaviour {
 							star.SetActive(true);
 							AudioSource upgrade_sound_growing = star.GetComponent<AudioSource>();
 							upgrade_sound_growing.volume = SettingSoundMusic.volumSound;
-							if(numberIndex == 3){
+							if(numberIndex == GameConstan.MaxUpgrade){
 								upgrade_sound_growing.clip = Resources.Load<AudioClip>("Music/upgrade_sound_growing");
 								upgrade_sound_growing.Play();
 							}
