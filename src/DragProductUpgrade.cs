@@ -143,7 +143,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 			}
 			// Level 3 is the cap. Below it the next rank's price and levelUnlock are read from the
 			// database, and if nothing is read the values from the previous load remain.
-			if (GameSetting.Round_Pan_Num < 3) {
+			if (GameSetting.Round_Pan_Num < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.Round_Pan_Num + 1);
 				// A nonzero gem price switches to the combined coin-and-gem price block; otherwise
 				// only the single coin price is shown.
@@ -181,7 +181,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					Pan_HotdogLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.Square_Pan_Num < 3) {
+			if (GameSetting.Square_Pan_Num < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.Square_Pan_Num + 1);
 				if (priceGem > 0) {
 
@@ -214,7 +214,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					DishBurger [i].SetActive (false);
 				}
 			}
-			if (GameSetting.Dish_Bugger_Num < 3) {
+			if (GameSetting.Dish_Bugger_Num < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.Dish_Bugger_Num + 1);
 				if (priceGem > 0) {
 
@@ -247,7 +247,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					DishHotdog [i].SetActive (false);
 				}
 			}
-            if (GameSetting.Dish_Hotdog_Num < 3)
+            if (GameSetting.Dish_Hotdog_Num < GameConstan.MaxUpgrade)
             {
 				LoadInfo (idProduct, GameSetting.Dish_Hotdog_Num + 1);
 				if (priceGem > 0) {
@@ -284,7 +284,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					Bun_BurgerLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.BurgerUp < 3) {
+			if (GameSetting.BurgerUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.BurgerUp + 1);
 				if (priceGem > 0) {
 
@@ -320,7 +320,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					Bun_HotdogLv [i].SetActive (false);
 				}
 			}
-            if (GameSetting.HotdogUp < 3)
+            if (GameSetting.HotdogUp < GameConstan.MaxUpgrade)
             {
 				LoadInfo (idProduct, GameSetting.HotdogUp + 1);
 				if (priceGem > 0) {
@@ -355,7 +355,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					BurgerLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.MeatUp < 3) {
+			if (GameSetting.MeatUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.MeatUp + 1);
 				if (priceGem > 0) {
 
@@ -389,7 +389,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					HotdogLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.SausageUp < 3) {
+			if (GameSetting.SausageUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.SausageUp + 1);
 				if (priceGem > 0) {
 
@@ -424,7 +424,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 				}
 			}
 
-			if (GameSetting.TomatoUp < 3) {
+			if (GameSetting.TomatoUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.TomatoUp + 1);
 				if (priceGem > 0) {
 
@@ -458,7 +458,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					ChetckupLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.ChetkupUp < 3) {
+			if (GameSetting.ChetkupUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.ChetkupUp + 1);
 				if (priceGem > 0) {
 
@@ -492,7 +492,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					CokeLv [i].SetActive (false);
 				}
 			}
-            if (GameSetting.CokeUp < 3)
+            if (GameSetting.CokeUp < GameConstan.MaxUpgrade)
             {
 				LoadInfo (idProduct, GameSetting.CokeUp + 1);
 				if (priceGem > 0) {
@@ -527,7 +527,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					SodaLv [i].SetActive (false);
 				}
 			}
-            if (GameSetting.SodaUp < 3)
+            if (GameSetting.SodaUp < GameConstan.MaxUpgrade)
             {
 				LoadInfo (idProduct, GameSetting.SodaUp + 1);
 				if (priceGem > 0) {
@@ -562,7 +562,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					ChesseLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.CheeseUp < 3) {
+			if (GameSetting.CheeseUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.CheeseUp + 1);
 				if (priceGem > 0) {
 
@@ -596,7 +596,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					LettuceLv [i].SetActive (false);
 				}
 			}
-            if (GameSetting.LettuceUp < 3)
+            if (GameSetting.LettuceUp < GameConstan.MaxUpgrade)
             {
 				LoadInfo (idProduct, GameSetting.LettuceUp + 1);
 				if (priceGem > 0) {
@@ -632,7 +632,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 				}
 			}
 
-			if (GameSetting.MachineUp < 3) {
+			if (GameSetting.MachineUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.MachineUp + 1);
 				if (priceGem > 0) {
 
@@ -666,7 +666,7 @@ public class DragProductUpgrade : MonoBehaviour , IPointerDownHandler{
 					FriedLv [i].SetActive (false);
 				}
 			}
-			if (GameSetting.FriedUp < 3) {
+			if (GameSetting.FriedUp < GameConstan.MaxUpgrade) {
 				LoadInfo (idProduct, GameSetting.FriedUp + 1);
 				if (priceGem > 0) {
 

@@ -102,7 +102,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			}
 			// Level 3 is the highest rank. Below it, the price of rank level+1 is loaded; at 3,
 			// both price panels are hidden and the max marker is shown.
-			if(GameSetting.Round_Pan_Num<3)
+			if(GameSetting.Round_Pan_Num<GameConstan.MaxUpgrade)
 			{
 				LoadInfo(idProduct,GameSetting.Round_Pan_Num+1);
 				// A gem price above zero switches to the panel that shows coin and gem together.
@@ -136,7 +136,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i<GameSetting.Square_Pan_Num) Pan_TacoLv[i].SetActive(true);
 				else Pan_TacoLv[i].SetActive(false);
 			}
-			if(GameSetting.Square_Pan_Num<3)
+			if(GameSetting.Square_Pan_Num<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.Square_Pan_Num+1);
@@ -169,7 +169,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i<GameSetting.Dish_Bugger_Num) DishBurrito[i].SetActive(true);
 				else DishBurrito[i].SetActive(false);
 			}
-			if(GameSetting.Dish_Bugger_Num<3)
+			if(GameSetting.Dish_Bugger_Num<GameConstan.MaxUpgrade)
 			{
 				LoadInfo(idProduct,GameSetting.Dish_Bugger_Num+1);
 				if(priceGem>0)
@@ -202,7 +202,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				else 
 					DishTaco[i].SetActive(false);
 			}
-			if(GameSetting.Dish_Hotdog_Num<3)
+			if(GameSetting.Dish_Hotdog_Num<GameConstan.MaxUpgrade)
 			{
 				LoadInfo(idProduct,GameSetting.Dish_Hotdog_Num+1);
 				if(priceGem>0)
@@ -235,7 +235,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.BurritoUp-1)) BurritoLv[i].SetActive(true);
 				else BurritoLv[i].SetActive(false);
 			}
-			if(GameSetting.BurritoUp<3)
+			if(GameSetting.BurritoUp<GameConstan.MaxUpgrade)
 			{
 				LoadInfo(idProduct,GameSetting.BurritoUp+1);
 				if(priceGem>0)
@@ -266,7 +266,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i<=(GameSetting.TacoUp-1)) TacoLv[i].SetActive(true);
 				else TacoLv[i].SetActive(false);
 			}
-			if(GameSetting.TacoUp<3)
+			if(GameSetting.TacoUp<GameConstan.MaxUpgrade)
 			{
 				LoadInfo(idProduct,GameSetting.TacoUp+1);
 				if(priceGem>0)
@@ -297,7 +297,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.Meat2Up-1)) MeatLv[i].SetActive(true);
 				else MeatLv[i].SetActive(false);
 			}
-			if(GameSetting.Meat2Up<3)
+			if(GameSetting.Meat2Up<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.Meat2Up+1);
@@ -329,7 +329,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.Cheese2Up-1)) CheeseLv[i].SetActive(true);
 				else CheeseLv[i].SetActive(false);
 			}
-			if(GameSetting.Cheese2Up<3)
+			if(GameSetting.Cheese2Up<GameConstan.MaxUpgrade)
 			{
 				LoadInfo(idProduct,GameSetting.Cheese2Up+1);
 				if(priceGem>0)
@@ -361,7 +361,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.GuacaoleUp-1)) GuacaoleLv[i].SetActive(true);
 				else GuacaoleLv[i].SetActive(false);
 			}
-			if(GameSetting.GuacaoleUp<3)
+			if(GameSetting.GuacaoleUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.GuacaoleUp+1);
@@ -393,7 +393,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.ChilliUp-1)) ChilliLv[i].SetActive(true);
 				else ChilliLv[i].SetActive(false);
 			}
-			if(GameSetting.ChilliUp<3)
+			if(GameSetting.ChilliUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.ChilliUp+1);
@@ -422,7 +422,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 			else GameSetting.CokeUp=PlayerPrefs.GetInt("CokeUp");
 			// Coke has no level markers or price panels here; only the next rank's data is loaded
 			// so that the lock and the purchase use its prices.
-			if(GameSetting.CokeUp<3)
+			if(GameSetting.CokeUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.CokeUp+1);
@@ -436,7 +436,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.Soda2Up-1)) SodaLv[i].SetActive(true);
 				else SodaLv[i].SetActive(false);
 			}
-			if(GameSetting.Soda2Up<3)
+			if(GameSetting.Soda2Up<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.Soda2Up+1);
@@ -468,7 +468,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.YorgurtUp-1)) YorgurtLv[i].SetActive(true);
 				else YorgurtLv[i].SetActive(false);
 			}
-			if(GameSetting.YorgurtUp<3)
+			if(GameSetting.YorgurtUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.YorgurtUp+1);
@@ -500,7 +500,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.SaladUp-1)) SaladLv[i].SetActive(true);
 				else SaladLv[i].SetActive(false);
 			}
-			if(GameSetting.SaladUp<3)
+			if(GameSetting.SaladUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.SaladUp+1);
@@ -533,7 +533,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.MachineNachoUp-1)) MachineNachoLv[i].SetActive(true);
 				else MachineNachoLv[i].SetActive(false);
 			}
-			if(GameSetting.MachineNachoUp<3)
+			if(GameSetting.MachineNachoUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.MachineNachoUp+1);
@@ -565,7 +565,7 @@ public class DragProductUpgrade1 : MonoBehaviour, IPointerDownHandler {
 				if(i==(GameSetting.NachoUp-1)) NachoLv[i].SetActive(true);
 				else NachoLv[i].SetActive(false);
 			}
-			if(GameSetting.NachoUp<3)
+			if(GameSetting.NachoUp<GameConstan.MaxUpgrade)
 			{
 				
 				LoadInfo(idProduct,GameSetting.NachoUp+1);
