@@ -39,7 +39,7 @@ public class SetInfoProduct : MonoBehaviour {
 	/// </summary>
 	public void Upgrade(){
 		SoundManager.instance.SoundButtonClick();
-		int numberIndex = 0;
+		int newLevel = 0;
         switch (_typeName)
         {
             case Product_Type.Round_Pan:
@@ -57,9 +57,9 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    // numberIndex keeps the new level so the star effect can tell when the top
+                    // newLevel keeps the new level so the star effect can tell when the top
                     // level, 3, was reached.
-                    numberIndex = GameSetting.Round_Pan_Num;
+                    newLevel = GameSetting.Round_Pan_Num;
                 }
                 break;
             case Product_Type.Square_Pan:
@@ -73,7 +73,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.Square_Pan_Num;
+                    newLevel = GameSetting.Square_Pan_Num;
                 }
                 break;
             case Product_Type.Dish_Bugger:
@@ -85,7 +85,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.Dish_Bugger_Num;
+                    newLevel = GameSetting.Dish_Bugger_Num;
                 }
                 break;
             case Product_Type.Dish_Hotdog:
@@ -97,7 +97,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.Dish_Hotdog_Num;
+                    newLevel = GameSetting.Dish_Hotdog_Num;
                 }
                 break;
             case Product_Type.Burger:
@@ -109,7 +109,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.BurgerUp;
+                    newLevel = GameSetting.BurgerUp;
                 }
                 break;
             case Product_Type.Hotdog:
@@ -121,7 +121,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.HotdogUp;
+                    newLevel = GameSetting.HotdogUp;
                 }
                 break;
             case Product_Type.Meat:
@@ -133,7 +133,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.MeatUp;
+                    newLevel = GameSetting.MeatUp;
                 }
                 break;
             case Product_Type.Sausage:
@@ -145,7 +145,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.SausageUp;
+                    newLevel = GameSetting.SausageUp;
                 }
                 break;
             case Product_Type.Tomato:
@@ -157,7 +157,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.TomatoUp;
+                    newLevel = GameSetting.TomatoUp;
                 }
                 break;
             case Product_Type.Chetkup:
@@ -169,7 +169,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.ChetkupUp;
+                    newLevel = GameSetting.ChetkupUp;
                 }
                 break;
             case Product_Type.Coke:
@@ -181,7 +181,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.CokeUp;
+                    newLevel = GameSetting.CokeUp;
                 }
                 break;
             case Product_Type.Soda:
@@ -193,7 +193,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.SodaUp;
+                    newLevel = GameSetting.SodaUp;
                 }
                 break;
             case Product_Type.Chesse:
@@ -205,7 +205,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.CheeseUp;
+                    newLevel = GameSetting.CheeseUp;
                 }
                 break;
             case Product_Type.Lettuce:
@@ -217,7 +217,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.LettuceUp;
+                    newLevel = GameSetting.LettuceUp;
                 }
                 break;
             case Product_Type.Machine:
@@ -229,7 +229,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.MachineUp;
+                    newLevel = GameSetting.MachineUp;
                 }
                 break;
             case Product_Type.Fried:
@@ -241,7 +241,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.FriedUp;
+                    newLevel = GameSetting.FriedUp;
                 }
                 break;
         }
@@ -267,7 +267,7 @@ public class SetInfoProduct : MonoBehaviour {
 							AudioSource upgrade_sound_growing = star.GetComponent<AudioSource>();
 							upgrade_sound_growing.volume = SettingSoundMusic.volumSound;
 							// The growing sound plays only when this purchase reaches level 3.
-							if(numberIndex == GameConstan.MaxUpgrade){
+							if(newLevel == GameConstan.MaxUpgrade){
 								upgrade_sound_growing.clip = Resources.Load<AudioClip>("Music/upgrade_sound_growing");
 								upgrade_sound_growing.Play();
 							}

@@ -51,11 +51,11 @@ public class SetInfoProduct1 : MonoBehaviour {
 		SoundManager.instance.SoundButtonClick();
 		ref int level = ref Level ();
 		if (level == GameConstan.MaxUpgrade) return;
-		int numberIndex = 0;
+		int newLevel = 0;
 		if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
 		{
 			level++;
-			numberIndex = level;
+			newLevel = level;
 			PlayerPrefs.SetInt(keys[(int)_typeName], level);
 			// Pans and the nacho machine store setNew as their new cook time.
 			switch (_typeName)
@@ -77,7 +77,7 @@ public class SetInfoProduct1 : MonoBehaviour {
 			GameConstan.AddGem(-_priceGem);
 		}
 
-		if(numberIndex > 0){
+		if(newLevel > 0){
 			TopBarMap.instance.updateCoinGem();
 			for(int i = 0; i< UpgradeManage.intance.productUpgrade1.Length; i++){
 				UpgradeManage.intance.productUpgrade1[i].updateState();
@@ -92,7 +92,7 @@ public class SetInfoProduct1 : MonoBehaviour {
 							star.SetActive(true);
 							AudioSource upgrade_sound_growing = star.GetComponent<AudioSource>();
 							upgrade_sound_growing.volume = SettingSoundMusic.volumSound;
-							if(numberIndex == GameConstan.MaxUpgrade){
+							if(newLevel == GameConstan.MaxUpgrade){
 								upgrade_sound_growing.clip = Resources.Load<AudioClip>("Music/upgrade_sound_growing");
 								upgrade_sound_growing.Play();
 							}
