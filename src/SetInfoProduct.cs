@@ -39,11 +39,11 @@ public class SetInfoProduct : MonoBehaviour {
 	/// </summary>
 	public void Upgrade(){
 		SoundManager.instance.SoundButtonClick();
-		int numberIndex = 0;
+		int newLevel = 0;
         switch (_typeName)
         {
             case Product_Type.Round_Pan:
-                if (GameSetting.Round_Pan_Num == 3) return;
+                if (GameSetting.Round_Pan_Num == GameConstan.MaxUpgrade) return;
                 // Both currencies must cover the price; a zero price in either one always passes
                 // that check.
                 if (GameConstan.GetCoin() >= _price  && GameConstan.GetGem() >= _priceGem)
@@ -57,13 +57,13 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    // numberIndex keeps the new level so the star effect can tell when the top
+                    // newLevel keeps the new level so the star effect can tell when the top
                     // level, 3, was reached.
-                    numberIndex = GameSetting.Round_Pan_Num;
+                    newLevel = GameSetting.Round_Pan_Num;
                 }
                 break;
             case Product_Type.Square_Pan:
-                if (GameSetting.Square_Pan_Num == 3) return;
+                if (GameSetting.Square_Pan_Num == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.Square_Pan_Num++;
@@ -73,11 +73,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.Square_Pan_Num;
+                    newLevel = GameSetting.Square_Pan_Num;
                 }
                 break;
             case Product_Type.Dish_Bugger:
-                if (GameSetting.Dish_Bugger_Num == 3) return;
+                if (GameSetting.Dish_Bugger_Num == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.Dish_Bugger_Num++;
@@ -85,11 +85,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.Dish_Bugger_Num;
+                    newLevel = GameSetting.Dish_Bugger_Num;
                 }
                 break;
             case Product_Type.Dish_Hotdog:
-                if (GameSetting.Dish_Hotdog_Num == 3) return;
+                if (GameSetting.Dish_Hotdog_Num == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.Dish_Hotdog_Num++;
@@ -97,11 +97,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.Dish_Hotdog_Num;
+                    newLevel = GameSetting.Dish_Hotdog_Num;
                 }
                 break;
             case Product_Type.Burger:
-                if (GameSetting.BurgerUp == 3) return;
+                if (GameSetting.BurgerUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.BurgerUp++;
@@ -109,11 +109,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.BurgerUp;
+                    newLevel = GameSetting.BurgerUp;
                 }
                 break;
             case Product_Type.Hotdog:
-                if (GameSetting.HotdogUp == 3) return;
+                if (GameSetting.HotdogUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.HotdogUp++;
@@ -121,11 +121,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.HotdogUp;
+                    newLevel = GameSetting.HotdogUp;
                 }
                 break;
             case Product_Type.Meat:
-                if (GameSetting.MeatUp == 3) return;
+                if (GameSetting.MeatUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.MeatUp++;
@@ -133,11 +133,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.MeatUp;
+                    newLevel = GameSetting.MeatUp;
                 }
                 break;
             case Product_Type.Sausage:
-                if (GameSetting.SausageUp == 3) return;
+                if (GameSetting.SausageUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.SausageUp++;
@@ -145,11 +145,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.SausageUp;
+                    newLevel = GameSetting.SausageUp;
                 }
                 break;
             case Product_Type.Tomato:
-                if (GameSetting.TomatoUp == 3) return;
+                if (GameSetting.TomatoUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.TomatoUp++;
@@ -157,11 +157,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.TomatoUp;
+                    newLevel = GameSetting.TomatoUp;
                 }
                 break;
             case Product_Type.Chetkup:
-                if (GameSetting.ChetkupUp == 3) return;
+                if (GameSetting.ChetkupUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.ChetkupUp++;
@@ -169,11 +169,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.ChetkupUp;
+                    newLevel = GameSetting.ChetkupUp;
                 }
                 break;
             case Product_Type.Coke:
-                if (GameSetting.CokeUp == 3) return;
+                if (GameSetting.CokeUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.CokeUp++;
@@ -181,11 +181,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.CokeUp;
+                    newLevel = GameSetting.CokeUp;
                 }
                 break;
             case Product_Type.Soda:
-                if (GameSetting.SodaUp == 3) return;
+                if (GameSetting.SodaUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.SodaUp++;
@@ -193,11 +193,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.SodaUp;
+                    newLevel = GameSetting.SodaUp;
                 }
                 break;
             case Product_Type.Chesse:
-                if (GameSetting.CheeseUp == 3) return;
+                if (GameSetting.CheeseUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.CheeseUp++;
@@ -205,11 +205,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.CheeseUp;
+                    newLevel = GameSetting.CheeseUp;
                 }
                 break;
             case Product_Type.Lettuce:
-                if (GameSetting.LettuceUp == 3) return;
+                if (GameSetting.LettuceUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.LettuceUp++;
@@ -217,11 +217,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.LettuceUp;
+                    newLevel = GameSetting.LettuceUp;
                 }
                 break;
             case Product_Type.Machine:
-                if (GameSetting.MachineUp == 3) return;
+                if (GameSetting.MachineUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.MachineUp++;
@@ -229,11 +229,11 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.MachineUp;
+                    newLevel = GameSetting.MachineUp;
                 }
                 break;
             case Product_Type.Fried:
-                if (GameSetting.FriedUp == 3) return;
+                if (GameSetting.FriedUp == GameConstan.MaxUpgrade) return;
                 if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
                 {
                     GameSetting.FriedUp++;
@@ -241,7 +241,7 @@ public class SetInfoProduct : MonoBehaviour {
                     GameConstan.TruCoin(_price);
                     GameConstan.AddGem(-_priceGem);
                     buySuccessful = true;
-                    numberIndex = GameSetting.FriedUp;
+                    newLevel = GameSetting.FriedUp;
                 }
                 break;
         }
@@ -267,7 +267,7 @@ public class SetInfoProduct : MonoBehaviour {
 							AudioSource upgrade_sound_growing = star.GetComponent<AudioSource>();
 							upgrade_sound_growing.volume = SettingSoundMusic.volumSound;
 							// The growing sound plays only when this purchase reaches level 3.
-							if(numberIndex == 3){
+							if(newLevel == GameConstan.MaxUpgrade){
 								upgrade_sound_growing.clip = Resources.Load<AudioClip>("Music/upgrade_sound_growing");
 								upgrade_sound_growing.Play();
 							}
