@@ -161,7 +161,7 @@ public class GameManage : MonoBehaviour
             clone.SetActive(true);
             // Loads scene index 2 after 3 seconds; LoadNewScene waits in scaled time, so it stalls
             // if timeScale is 0.
-            loadingDay(this.transform.root, 3, 2);
+            loadingDay(this.transform.root, 3, GameConstan.id_scene_map);
             ShowAdsLoading();
         }
     }
@@ -922,7 +922,7 @@ public class GameManage : MonoBehaviour
     void UpdateImage() {
         // Levels below 31 use the first restaurant's upgrade art; later levels use Restaurant2
         // sprites. Either way no burn or bin use of an earlier level is kept.
-        if(GameSetting.Num_Levels < 31) {
+        if(GameSetting.Num_Levels < GameConstan.levelRestaurant2) {
             displayBG();
             Item1.sprite = Resources.Load<Sprite>("Upgrade/Up" + GameSetting.MeatUp + "/burgers");
             Item2.sprite = Resources.Load<Sprite>("Upgrade/Up" + GameSetting.SausageUp + "/hotdogs");
