@@ -21,7 +21,7 @@ public class CupCake : MonoBehaviour, IPointerClickHandler
         // Allows the count to go negative down to -1000, so the cupcake still works after 5 uses.
         if (numberCupCake > -1000)
         {
-            PlayerController[] target = FindObjectsOfType<PlayerController>() as PlayerController[];
+            PlayerController[] target = FindObjectsOfType<PlayerController>();
             if (target.Length > 0)
             {
                 float min = 0;
