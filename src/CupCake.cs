@@ -24,22 +24,22 @@ public class CupCake : MonoBehaviour, IPointerClickHandler
             PlayerController[] target = FindObjectsOfType<PlayerController>();
             if (target.Length > 0)
             {
-                float min = 0;
+                float maxTimeLeft = 0;
                 int index = 0;
                 for (int i = 0; i < target.Length; i++)
                 {
-                    // Picks the largest _timeLeft even though the variable is named min; ties keep
+                    // Picks the largest _timeLeft; ties keep
                     // the first one found.
-                    if (target[i]._timeLeft > min)
+                    if (target[i]._timeLeft > maxTimeLeft)
                     {
-                        min = target[i]._timeLeft;
+                        maxTimeLeft = target[i]._timeLeft;
                         index = i;
                     }
                 }
                 // If every customer has zero or less time left, nothing is used.
-                if (min > 0)
+                if (maxTimeLeft > 0)
                 {
-                    print("min=" + min);
+                    print("min=" + maxTimeLeft);
 					target[index]._timeLeft = 0;
 					Vector3 pos3D = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     GameObject FoodEffect = Instantiate(Resources.Load("OrderEffect/FoodCupCake"), new Vector3(pos3D.x, pos3D.y, 0), Quaternion.identity) as GameObject;
