@@ -216,7 +216,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 	{
 		get {
 			if (_manage == null) {
-				_manage = (GameObject.FindGameObjectWithTag ("GameController") as GameObject).GetComponent<GameManage> ();
+				_manage = GameObject.FindGameObjectWithTag ("GameController").GetComponent<GameManage> ();
 			}
 			return _manage;
 		}
@@ -267,7 +267,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=1;
 				        Manage.Bugger[i].gameObject.SetActive(true);
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/dish");
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/dish");
 				        // The lambda captures the loop variable i, but break runs right after, so
 				        // i still holds the filled slot when the tween completes.
 				        LeanTween.scale(Manage.ListDish_Bugger[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
@@ -288,7 +288,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 					        {
 						        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=1;
 						        Manage.Hotdog[i].gameObject.SetActive(true);
-						        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/dish");
+						        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/dish");
 						        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 							        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject,Vector3.one,0.3f).setEase(LeanTweenType.easeOutBack);
 						        });
@@ -324,7 +324,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        _smoke.transform.SetParent(Manage.Meat[i].transform);
 				        _smoke.transform.localPosition=Vector3.zero;
 				        _smoke.transform.localScale=Vector3.one;
-				        Manage.Meat[i].sprite= (Sprite)Resources.Load<Sprite>("Restaurant2/burrito_1");
+				        Manage.Meat[i].sprite= Resources.Load<Sprite>("Restaurant2/burrito_1");
 				        Manage.Clock_Round[i].SetActive(true);
 				        if(!TutorialRes2.isTutorial)
 				        {
@@ -361,7 +361,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=2;
 				        Manage.Hotdog[i].gameObject.SetActive(true);
-				        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_0");
+				        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_0");
 				        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 					        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject,Vector3.one,0.3f).setEase(LeanTweenType.easeOutBack);
 				        });
@@ -423,7 +423,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        _smoke.transform.SetParent(Manage.Sausage[i].transform);
 				        _smoke.transform.localPosition=Vector3.zero;
 				        _smoke.transform.localScale=Vector3.one;
-				        Manage.Sausage[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/meat_1");
+				        Manage.Sausage[i].sprite=Resources.Load<Sprite>("Restaurant2/meat_1");
 				        Manage.Clock_Square[i].SetActive(true);
 				        if(!TutorialRes2.isTutorial)
 				        {
@@ -458,7 +458,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=2;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=3;
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_2");
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_2");
 				        a=1;
 				        SoundManager.instance.Sound_Salad();
 				        break;
@@ -486,7 +486,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        {
 					        Manage.ListDish_Hotdog[i].GetComponent<DragOderFood1>().idFood=8;
 					        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=6;
-					        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_2");
+					        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_2");
 					        SoundManager.instance.Sound_Salad();
 					        break;
 				        }
@@ -504,7 +504,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=3;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=4;
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_3");
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_3");
 				        b=1;
 				        SoundManager.instance.Sound_TapFood();
 				        break;
@@ -522,7 +522,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=4;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=5;
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_4");
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_4");
 				        c=1;
 				        SoundManager.instance.Sound_TapFood();
 				        break;
@@ -543,7 +543,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        {
 					        Manage.ListDish_Hotdog[i].GetComponent<DragOderFood1>().idFood=11;
 					        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=7;
-					        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_3");
+					        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_3");
 					        SoundManager.instance.Sound_TapFood();
 					        break;
 				        }
@@ -563,7 +563,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        {
 					        Manage.ListDish_Hotdog[i].GetComponent<DragOderFood1>().idFood=7;
 					        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=3;
-					        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_1");
+					        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_1");
 					        MeatCompletel = false;
 							// FindChild returns null if the smoke child is missing, so this line
 							// throws in that case.
@@ -645,7 +645,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 					        Manage.SetState_ListDish_Bugger["Bugger"+i]=2;
 					        Manage.Bugger[i].gameObject.SetActive(true);
 					        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=1;
-					        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_1");
+					        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_1");
 					        CheeseComplete = false;
 					        BurritoComplete = false;
 					        Manage.Clock_Round[PanMeatID].SetActive(false);
