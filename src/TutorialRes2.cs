@@ -78,12 +78,12 @@ public class TutorialRes2 : MonoBehaviour
 			// A copy of the pan is placed over the dimmed panel at the real pan's local position
 			// so it appears to be the real button; this works only while both parents share the
 			// same layout.
-			GameObject _btnPanT11 = Instantiate (btnPanT1) as GameObject;
+			GameObject _btnPanT11 = Instantiate (btnPanT1);
 			_btnPanT11.transform.parent = Tutorial [2].transform;
 			_btnPanT11.transform.localScale = Vector3.one;
 			_btnPanT11.transform.localPosition = btnPanT1.transform.localPosition;
 
-			GameObject _starAnim = Instantiate (starAnim) as GameObject;
+			GameObject _starAnim = Instantiate (starAnim);
 			_starAnim.transform.parent = _btnPanT11.transform;
 			_starAnim.transform.localScale = Vector3.one;
 			_starAnim.transform.localPosition = Vector3.zero;
@@ -97,11 +97,11 @@ public class TutorialRes2 : MonoBehaviour
 		case 4:
 			CurrentStep = 4;
 			ActiveTutorial (step);
-			GameObject _btnPanT1 = Instantiate (btnPanT1) as GameObject;
+			GameObject _btnPanT1 = Instantiate (btnPanT1);
 			_btnPanT1.transform.parent = Tutorial [4].transform;
 			_btnPanT1.transform.localScale = Vector3.one;
 			_btnPanT1.transform.localPosition = btnPanT1.transform.localPosition;
-			GameObject _starAnims = Instantiate (starAnim) as GameObject;
+			GameObject _starAnims = Instantiate (starAnim);
 			_starAnims.transform.parent = _btnPanT1.transform;
 			_starAnims.transform.localScale = Vector3.one;
 			_starAnims.transform.localPosition = Vector3.zero;
@@ -134,7 +134,7 @@ public class TutorialRes2 : MonoBehaviour
 
 			// idFood 2 is the dish this tutorial order asks for; the dish button is pulsed to 1.2
 			// by 1.1 and back, 0.3 s each way.
-			DragOderFood1 _dragOrder = (DragOderFood1)Tutorial [7].transform.FindChild ("btnDish1").GetComponent<DragOderFood1>();
+			DragOderFood1 _dragOrder = Tutorial [7].transform.FindChild ("btnDish1").GetComponent<DragOderFood1>();
 			   _dragOrder.idFood = 2;
 			LeanTween.scale(_dragOrder.gameObject, new Vector3(1.2f, 1.1f, 1f), 0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(() => {
 				LeanTween.scale(_dragOrder.gameObject, Vector3.one, 0.3f).setEase(LeanTweenType.easeOutBack);
@@ -163,7 +163,7 @@ public class TutorialRes2 : MonoBehaviour
 			CurrentStep = 11;
 			ActiveTutorial (step);
 
-			GameObject _btnPanV1 = Instantiate (btnPanV1) as GameObject;
+			GameObject _btnPanV1 = Instantiate (btnPanV1);
 			_btnPanV1.transform.parent = Tutorial [11].transform;
 			_btnPanV1.transform.localScale = Vector3.one;
 			_btnPanV1.transform.localPosition = btnPanV1.transform.localPosition;
@@ -180,7 +180,7 @@ public class TutorialRes2 : MonoBehaviour
 		case 13:
 			CurrentStep = 13;
 			ActiveTutorial (step);
-			DragOderFood1 _dragOrderTaco = (DragOderFood1)Tutorial [13].transform.FindChild ("btnDish2").GetComponent<DragOderFood1>();
+			DragOderFood1 _dragOrderTaco = Tutorial [13].transform.FindChild ("btnDish2").GetComponent<DragOderFood1>();
 			_dragOrderTaco.idFood = 7;
 			LeanTween.scale(_dragOrderTaco.gameObject, new Vector3(1.2f, 1.1f, 1f), 0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(() => {
 				LeanTween.scale(_dragOrderTaco.gameObject, Vector3.one, 0.3f).setEase(LeanTweenType.easeOutBack);
