@@ -395,7 +395,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        LeanTween.scale(Manage.Clock_Round[i],Vector3.one,0.2f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 				        });
 				        TimeCooking1 _time=  Manage.Clock_Round[i].GetComponent<TimeCooking1>();
-				        _time._timeNum=3;
+				        _time._timeNum=GameConstan.time_cookCheese;
 				        _time.audio.clip=_time.sound_burrito_cheese;
 				        _time.audio.loop=true;
 				        _time.audio.volume=SettingSoundMusic.volumSound;
@@ -588,7 +588,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        {
 			        // Throwing away burnt food costs 3 coins and 3 XP. Coins are clamped at 0, so
 			        // 2 coins becomes 0.
-			        GameSetting.Current_Coins-=3;
+			        GameSetting.Current_Coins-=GameConstan.coinRecycleBin;
 			        if(GameSetting.Current_Coins <=0)
 			        {
 				        GameSetting.Current_Coins=0;
@@ -671,7 +671,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        SoundManager.instance.Sound_TapFood();
 			        GameObject.Destroy(Manage.Meat[PanMeatID].transform.FindChild("burnSmoke(Clone)").gameObject);
 
-			        GameSetting.Current_Coins-=3;
+			        GameSetting.Current_Coins-=GameConstan.coinRecycleBin;
 			        if(GameSetting.Current_Coins <=0)
 			        {
 				        GameSetting.Current_Coins=0;
