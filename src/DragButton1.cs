@@ -448,7 +448,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        break;
 	        case Function.Salad:
 
-		        int a=0;
 		        // Salad goes only onto a burrito dish in state 2 (state 2 becomes 3, idFood 2).
 		        // Guacamole then needs state 3 and chilli needs state 4, so the toppings must go
 		        // on in that order.
@@ -459,7 +458,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=2;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=3;
 				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_2");
-				        a=1;
 				        SoundManager.instance.Sound_Salad();
 				        break;
 			        }
@@ -471,14 +469,13 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        }
 		        break;
 	    case Function.SaladTaco:
-		        int t=0;
 		       if(TutorialRes2.isTutorial)
 		        {
 			        TutorialRes2.instance.SetStep(14);
 		        }
-		        // t is always 0 here, so only FoodID2 above 0 gates this block. Salad goes on
+		        // Only FoodID2 above 0 gates this block. Salad goes on
 		        // tacos that already have meat (state 3 becomes 6, idFood 8).
-		        if(t==0 && GameSetting.FoodID2 >0)
+		        if(GameSetting.FoodID2 >0)
 		        {
 			        for(int i=0;i<GameSetting.Dish_Hotdog_Num;i++)
 			        {
@@ -496,7 +493,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        break;
 
 	        case Function.Guacaole:
-		        int b=0;
 
 		        for(int i=0;i<GameSetting.Dish_Bugger_Num;i++)
 		        {
@@ -505,7 +501,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=3;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=4;
 				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_3");
-				        b=1;
 				        SoundManager.instance.Sound_TapFood();
 				        break;
 			        }
@@ -514,7 +509,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        break;
 	        case Function.Chilli:
 
-		        int c=0;
 
 		        for(int i=0;i<GameSetting.Dish_Bugger_Num;i++)
 		        {
@@ -523,7 +517,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=4;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=5;
 				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_4");
-				        c=1;
 				        SoundManager.instance.Sound_TapFood();
 				        break;
 			        }
