@@ -116,14 +116,14 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 	/// This opens a new connection on every call. Price is set from column 2 of the last matching
 	/// row and doubled when doubleCoin is on. With no matching row, Price keeps its previous value.
 	/// </summary>
-	protected void LoadPrice(int id,int index)
+	protected void LoadPrice(int id,int rank)
 	{
 		ConnectDB();
 		  // The id and rank go in as bound parameters, passed as strings.
 		  string strSelect = "select * from UpgradeRestaurant2 where IdProduct=@id and Rank=@rank";
 		_cmd = new SqliteCommand(strSelect, _conn);
 		_cmd.Parameters.AddWithValue("@id", id.ToString());
-		_cmd.Parameters.AddWithValue("@rank", index.ToString());
+		_cmd.Parameters.AddWithValue("@rank", rank.ToString());
 		_reader = _cmd.ExecuteReader();
 		while (_reader.Read())
 		{
