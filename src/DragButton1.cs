@@ -254,7 +254,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 
 		        // This becomes 1 once a burrito dish slot has been filled. Taco dishes are tried
 		        // only when no burrito slot was free and FoodID2 is above 0.
-		        int index=0;
+		        int filled=0;
 		        for(int i=0;i<GameSetting.Dish_Bugger_Num;i++)
 		        {
 			        // At tutorial step 8 no burrito dish is placed, so the tap falls through to
@@ -273,12 +273,12 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        LeanTween.scale(Manage.ListDish_Bugger[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 					        LeanTween.scale(Manage.ListDish_Bugger[i].gameObject,Vector3.one,0.3f).setEase(LeanTweenType.easeOutBack);
 				        });
-				        index=1;
+				        filled=1;
 				        SoundManager.instance.Sound_Dish();
 				        break;
 			        }
 		        }
-		        if(index==0)
+		        if(filled==0)
 		        {
 			        if(GameSetting.FoodID2>0 )
 			        {
