@@ -185,7 +185,7 @@ public class TutorialRes2 : MonoBehaviour
 			LeanTween.scale(_dragOrderTaco.gameObject, new Vector3(1.2f, 1.1f, 1f), 0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(() => {
 				LeanTween.scale(_dragOrderTaco.gameObject, Vector3.one, 0.3f).setEase(LeanTweenType.easeOutBack);
 			});
-			// The real square pan's meat flag is cleared for the same reason as steps 126 and 127.
+			// The real square pan's meat flag is cleared for the same reason as in step 7.
 			btnPanV1.GetComponent<DragButton1 > ().MeatCompletel = false;
 			break;
 		
