@@ -116,14 +116,14 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 	/// This opens a new connection on every call. Price is set from column 2 of the last matching
 	/// row and doubled when doubleCoin is on. With no matching row, Price keeps its previous value.
 	/// </summary>
-	protected void LoadPrice(int id,int index)
+	protected void LoadPrice(int id,int rank)
 	{
 		ConnectDB();
 		  // The id and rank go in as bound parameters, passed as strings.
 		  string strSelect = "select * from UpgradeRestaurant2 where IdProduct=@id and Rank=@rank";
 		_cmd = new SqliteCommand(strSelect, _conn);
 		_cmd.Parameters.AddWithValue("@id", id.ToString());
-		_cmd.Parameters.AddWithValue("@rank", index.ToString());
+		_cmd.Parameters.AddWithValue("@rank", rank.ToString());
 		_reader = _cmd.ExecuteReader();
 		while (_reader.Read())
 		{
@@ -216,7 +216,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 	{
 		get {
 			if (_manage == null) {
-				_manage = (GameObject.FindGameObjectWithTag ("GameController") as GameObject).GetComponent<GameManage> ();
+				_manage = GameObject.FindGameObjectWithTag ("GameController").GetComponent<GameManage> ();
 			}
 			return _manage;
 		}
@@ -254,7 +254,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 
 		        // This becomes 1 once a burrito dish slot has been filled. Taco dishes are tried
 		        // only when no burrito slot was free and FoodID2 is above 0.
-		        int index=0;
+		        int filled=0;
 		        for(int i=0;i<GameSetting.Dish_Bugger_Num;i++)
 		        {
 			        // At tutorial step 8 no burrito dish is placed, so the tap falls through to
@@ -267,18 +267,18 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=1;
 				        Manage.Bugger[i].gameObject.SetActive(true);
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/dish");
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/dish");
 				        // The lambda captures the loop variable i, but break runs right after, so
 				        // i still holds the filled slot when the tween completes.
 				        LeanTween.scale(Manage.ListDish_Bugger[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 					        LeanTween.scale(Manage.ListDish_Bugger[i].gameObject,Vector3.one,0.3f).setEase(LeanTweenType.easeOutBack);
 				        });
-				        index=1;
+				        filled=1;
 				        SoundManager.instance.Sound_Dish();
 				        break;
 			        }
 		        }
-		        if(index==0)
+		        if(filled==0)
 		        {
 			        if(GameSetting.FoodID2>0 )
 			        {
@@ -288,7 +288,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 					        {
 						        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=1;
 						        Manage.Hotdog[i].gameObject.SetActive(true);
-						        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/dish");
+						        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/dish");
 						        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 							        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject,Vector3.one,0.3f).setEase(LeanTweenType.easeOutBack);
 						        });
@@ -324,7 +324,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        _smoke.transform.SetParent(Manage.Meat[i].transform);
 				        _smoke.transform.localPosition=Vector3.zero;
 				        _smoke.transform.localScale=Vector3.one;
-				        Manage.Meat[i].sprite= (Sprite)Resources.Load<Sprite>("Restaurant2/burrito_1");
+				        Manage.Meat[i].sprite= Resources.Load<Sprite>("Restaurant2/burrito_1");
 				        Manage.Clock_Round[i].SetActive(true);
 				        if(!TutorialRes2.isTutorial)
 				        {
@@ -361,7 +361,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=2;
 				        Manage.Hotdog[i].gameObject.SetActive(true);
-				        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_0");
+				        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_0");
 				        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject, new Vector3(1.2f,1.1f,1f),0.3f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 					        LeanTween.scale(Manage.ListDish_Hotdog[i].gameObject,Vector3.one,0.3f).setEase(LeanTweenType.easeOutBack);
 				        });
@@ -395,7 +395,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        LeanTween.scale(Manage.Clock_Round[i],Vector3.one,0.2f).setEase(LeanTweenType.easeInBack).setOnComplete(()=>{
 				        });
 				        TimeCooking1 _time=  Manage.Clock_Round[i].GetComponent<TimeCooking1>();
-				        _time._timeNum=3;
+				        _time._timeNum=GameConstan.time_cookCheese;
 				        _time.audio.clip=_time.sound_burrito_cheese;
 				        _time.audio.loop=true;
 				        _time.audio.volume=SettingSoundMusic.volumSound;
@@ -423,7 +423,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        _smoke.transform.SetParent(Manage.Sausage[i].transform);
 				        _smoke.transform.localPosition=Vector3.zero;
 				        _smoke.transform.localScale=Vector3.one;
-				        Manage.Sausage[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/meat_1");
+				        Manage.Sausage[i].sprite=Resources.Load<Sprite>("Restaurant2/meat_1");
 				        Manage.Clock_Square[i].SetActive(true);
 				        if(!TutorialRes2.isTutorial)
 				        {
@@ -448,7 +448,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        break;
 	        case Function.Salad:
 
-		        int a=0;
 		        // Salad goes only onto a burrito dish in state 2 (state 2 becomes 3, idFood 2).
 		        // Guacamole then needs state 3 and chilli needs state 4, so the toppings must go
 		        // on in that order.
@@ -458,8 +457,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=2;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=3;
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_2");
-				        a=1;
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_2");
 				        SoundManager.instance.Sound_Salad();
 				        break;
 			        }
@@ -471,14 +469,13 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        }
 		        break;
 	    case Function.SaladTaco:
-		        int t=0;
 		       if(TutorialRes2.isTutorial)
 		        {
 			        TutorialRes2.instance.SetStep(14);
 		        }
-		        // t is always 0 here, so only FoodID2 above 0 gates this block. Salad goes on
+		        // Only FoodID2 above 0 gates this block. Salad goes on
 		        // tacos that already have meat (state 3 becomes 6, idFood 8).
-		        if(t==0 && GameSetting.FoodID2 >0)
+		        if(GameSetting.FoodID2 >0)
 		        {
 			        for(int i=0;i<GameSetting.Dish_Hotdog_Num;i++)
 			        {
@@ -486,7 +483,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        {
 					        Manage.ListDish_Hotdog[i].GetComponent<DragOderFood1>().idFood=8;
 					        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=6;
-					        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_2");
+					        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_2");
 					        SoundManager.instance.Sound_Salad();
 					        break;
 				        }
@@ -496,7 +493,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        break;
 
 	        case Function.Guacaole:
-		        int b=0;
 
 		        for(int i=0;i<GameSetting.Dish_Bugger_Num;i++)
 		        {
@@ -504,8 +500,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=3;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=4;
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_3");
-				        b=1;
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_3");
 				        SoundManager.instance.Sound_TapFood();
 				        break;
 			        }
@@ -514,7 +509,6 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        break;
 	        case Function.Chilli:
 
-		        int c=0;
 
 		        for(int i=0;i<GameSetting.Dish_Bugger_Num;i++)
 		        {
@@ -522,8 +516,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        {
 				        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=4;
 				        Manage.SetState_ListDish_Bugger["Bugger"+i]=5;
-				        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_4");
-				        c=1;
+				        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_4");
 				        SoundManager.instance.Sound_TapFood();
 				        break;
 			        }
@@ -543,7 +536,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        {
 					        Manage.ListDish_Hotdog[i].GetComponent<DragOderFood1>().idFood=11;
 					        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=7;
-					        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_3");
+					        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_3");
 					        SoundManager.instance.Sound_TapFood();
 					        break;
 				        }
@@ -563,7 +556,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 				        {
 					        Manage.ListDish_Hotdog[i].GetComponent<DragOderFood1>().idFood=7;
 					        Manage.SetState_ListDish_Hotdog["Hotdog"+i]=3;
-					        Manage.Hotdog[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_1");
+					        Manage.Hotdog[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.TacoUp+"/taco_1");
 					        MeatCompletel = false;
 							// FindChild returns null if the smoke child is missing, so this line
 							// throws in that case.
@@ -588,7 +581,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        {
 			        // Throwing away burnt food costs 3 coins and 3 XP. Coins are clamped at 0, so
 			        // 2 coins becomes 0.
-			        GameSetting.Current_Coins-=3;
+			        GameSetting.Current_Coins-=GameConstan.coinRecycleBin;
 			        if(GameSetting.Current_Coins <=0)
 			        {
 				        GameSetting.Current_Coins=0;
@@ -645,7 +638,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 					        Manage.SetState_ListDish_Bugger["Bugger"+i]=2;
 					        Manage.Bugger[i].gameObject.SetActive(true);
 					        Manage.ListDish_Bugger[i].GetComponent<DragOderFood1>().idFood=1;
-					        Manage.Bugger[i].sprite=(Sprite)Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_1");
+					        Manage.Bugger[i].sprite=Resources.Load<Sprite>("Restaurant2/Up"+GameSetting.BurritoUp+"/burrito_1");
 					        CheeseComplete = false;
 					        BurritoComplete = false;
 					        Manage.Clock_Round[PanMeatID].SetActive(false);
@@ -671,7 +664,7 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 			        SoundManager.instance.Sound_TapFood();
 			        GameObject.Destroy(Manage.Meat[PanMeatID].transform.FindChild("burnSmoke(Clone)").gameObject);
 
-			        GameSetting.Current_Coins-=3;
+			        GameSetting.Current_Coins-=GameConstan.coinRecycleBin;
 			        if(GameSetting.Current_Coins <=0)
 			        {
 				        GameSetting.Current_Coins=0;
