@@ -188,11 +188,11 @@ public class GameWin : MonoBehaviour {
 		var winParam = new Dictionary<string, object>();
 		winParam["win_level"] = GameSetting.Num_Levels;
 		// The level number goes in as the event's value and also as a parameter.
-		FB.LogAppEvent("win_level", (float)GameSetting.Num_Levels, winParam);
+		FB.LogAppEvent("win_level", GameSetting.Num_Levels, winParam);
 
 		var starEndGameParam = new Dictionary<string, object>();
 		starEndGameParam["Number_star_level"] = star;
-		FB.LogAppEvent("Number_star_level", (float)GameSetting.Num_Levels, starEndGameParam);
+		FB.LogAppEvent("Number_star_level", GameSetting.Num_Levels, starEndGameParam);
 
 	}
 	#region ANIM WIN
