@@ -50,13 +50,13 @@ public class PauseGameControll : MonoBehaviour
         LoadData.instance.LoadFood(GameSetting.Num_Levels);
 
         // Levels 1 to 30 play in scene 3 and level 31 on in scene 6.
-        if (GameSetting.Num_Levels < 31)
+        if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            SceneManager.LoadScene(3);
+            SceneManager.LoadScene(GameConstan.id_scene_gameplay);
         }
         else
         {
-            SceneManager.LoadScene (6);
+            SceneManager.LoadScene (GameConstan.id_scene_gameplay_1);
         }
 
         SoundManager.instance.SoundButtonClick();
