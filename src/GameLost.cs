@@ -295,7 +295,7 @@ public class GameLost : MonoBehaviour {
 
 			// The map loads after the three-second loading animation; timeScale is reset to 1
 			// because a WaitForSeconds delay would not end while time is stopped.
-			loadingDay(transform.root,3,GameConstan.id_scene_map);
+			loadingDay(transform.root,GameConstan.time_run_animation_loading,GameConstan.id_scene_map);
 			Time.timeScale=1;
 			errorPlay=false;
 			GameManage.instance.ShowAdsLoading();
@@ -325,7 +325,7 @@ public class GameLost : MonoBehaviour {
 
 			// Levels 1 to 30 use the first gameplay scene and level 31 onward the second, matching
 			// levelRestaurant2 = 31.
-			if(GameSetting.Num_Levels < 31){
+			if(GameSetting.Num_Levels < GameConstan.levelRestaurant2){
 				SceneManager.LoadScene(GameConstan.id_scene_gameplay);
 			}else{
 				SceneManager.LoadScene(GameConstan.id_scene_gameplay_1);
@@ -343,10 +343,10 @@ public class GameLost : MonoBehaviour {
 	/// Upgrade scene uses the same level-31 split as Replay.
 	/// </summary>
 	public void UpgradeScene(){
-		if(GameSetting.Num_Levels < 31){
-			loadingDay(transform.root,3,GameConstan.id_scene_upgrade);
+		if(GameSetting.Num_Levels < GameConstan.levelRestaurant2){
+			loadingDay(transform.root,GameConstan.time_run_animation_loading,GameConstan.id_scene_upgrade);
 		}else{
-			loadingDay(transform.root,3,GameConstan.id_scene_upgrade_1);
+			loadingDay(transform.root,GameConstan.time_run_animation_loading,GameConstan.id_scene_upgrade_1);
 		}
 		SoundManager.instance.SoundButtonClick();
 	}

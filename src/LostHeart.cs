@@ -30,12 +30,12 @@ public class LostHeart : MonoBehaviour
             PlayerPrefs.SetInt("Levels", 1);
             GameSetting.Num_Levels = 1;
             // Waits 3 s for the loading animation, then loads scene 2.
-            loadingDay(transform.root, 3, 2);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
         }
         else
         {
             GameSetting.Num_Levels = PlayerPrefs.GetInt("Levels");
-            loadingDay(transform.root, 3, 2);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
         }
         SoundManager.instance.SoundButtonClick();
         if (AudioListener.volume == 0)
