@@ -287,11 +287,11 @@ public class GameLost : MonoBehaviour {
 				GameSetting._gameState = GameSetting.GameState.isPlaying;
 			}
 			HeartAnimationControl.isHeartAnimation=true;
-			GameObject templobbies=(GameObject)Instantiate(Resources.Load("Prefab/loading"));
-			templobbies.transform.SetParent(transform);
-			templobbies.transform.localPosition = Vector3.zero;
-			templobbies.transform.localScale = Vector3.one;
-			templobbies.SetActive(true);
+			GameObject loadPrefab=(GameObject)Instantiate(Resources.Load("Prefab/loading"));
+			loadPrefab.transform.SetParent(transform);
+			loadPrefab.transform.localPosition = Vector3.zero;
+			loadPrefab.transform.localScale = Vector3.one;
+			loadPrefab.SetActive(true);
 
 			// The map loads after the three-second loading animation; timeScale is reset to 1
 			// because a WaitForSeconds delay would not end while time is stopped.

@@ -109,11 +109,11 @@ public class LostHeart : MonoBehaviour
 
         StartCoroutine(LoadNewScene(timeAnimation, nextScene));
 
-        GameObject thisTransform = Instantiate(Resources.Load("Loading")) as GameObject;
-        thisTransform.transform.SetParent(transform);
-        thisTransform.transform.localPosition = Vector3.zero;
-        thisTransform.transform.localScale = Vector3.one;
-        thisTransform.transform.FindChild("Animlogo").GetComponent<LoadingAnimation>().Animation();
+        GameObject aniLoading = Instantiate(Resources.Load("Loading")) as GameObject;
+        aniLoading.transform.SetParent(transform);
+        aniLoading.transform.localPosition = Vector3.zero;
+        aniLoading.transform.localScale = Vector3.one;
+        aniLoading.transform.FindChild("Animlogo").GetComponent<LoadingAnimation>().Animation();
     }
 
     public void gemPopupShow()
