@@ -11,7 +11,7 @@ public class TimerHeart : MonoBehaviour
     /// Default refill interval in seconds; LoadTimeHearatFromDB overwrites it with the database
     /// value in minutes times 60.
     /// </summary>
-    public static float timeCoutHeart = 1800; // 30 phut
+    public static float timeCoutHeart = GameConstan.timeCoutHeart; // 30 phut
     public SqliteConnection _conn;
     public SqliteCommand _cmd;
     public SqliteDataReader _reader;
@@ -133,7 +133,7 @@ public class TimerHeart : MonoBehaviour
                 // Example: wait 900, 2000 seconds elapsed, 3 missing: 2 hearts added and 2700
                 // minus 2000, so 700 seconds left for the third.
                 int number_plus = (int)(secoundPlayed / timeWait_1heart);
-                timeLeft = (float)(timeWait_1heart * (number_plus + 1) - secoundPlayed);
+                timeLeft = timeWait_1heart * (number_plus + 1) - secoundPlayed;
                 GameConstan.AddHeart(number_plus);
                 isCoutingTimer = true;
             }
