@@ -180,18 +180,18 @@ public class TopBarMap : MonoBehaviour {
 		if(PlayerPrefs.HasKey("show ads VideoEarn1Gem")) {
 			// Times are saved as OLE Automation dates in PlayerPrefs strings. Remaining time =
 			// (reactivate - start) - (now - start).
-			System.DateTime endTime = System.DateTime.FromOADate(GetDouble("startVideoEarn1Gem"));
-			System.DateTime toSpawn = System.DateTime.FromOADate(GetDouble("reactivatestartVideoEarn1Gem"));
+			System.DateTime startTime = System.DateTime.FromOADate(GetDouble("startVideoEarn1Gem"));
+			System.DateTime reactivateTime = System.DateTime.FromOADate(GetDouble("reactivatestartVideoEarn1Gem"));
 			
 			System.DateTime lastTime = System.DateTime.FromOADate(System.DateTime.Now.ToOADate());
 			
-			System.TimeSpan check = lastTime.Subtract(endTime);
-			System.TimeSpan toAdd = toSpawn.Subtract(endTime);
-			timeLeft = (toAdd - check).TotalSeconds;
+			System.TimeSpan elapsed = lastTime.Subtract(startTime);
+			System.TimeSpan cooldown = reactivateTime.Subtract(startTime);
+			timeLeft = (cooldown - elapsed).TotalSeconds;
 			
 			// Only minutes and seconds are shown, so gaps of an hour or more wrap around; the 5
 			// minute cooldown stays within range.
-			TimeWatchAds.text = string.Format("{0:00}", (toAdd - check).Minutes) + ":" + string.Format("{0:00}", (toAdd - check).Seconds);
+			TimeWatchAds.text = string.Format("{0:00}", (cooldown - elapsed).Minutes) + ":" + string.Format("{0:00}", (cooldown - elapsed).Seconds);
 			TimeWatchAds.gameObject.SetActive(true);
 			
 			DelayTimePopup.SetActive(true);
