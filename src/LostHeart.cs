@@ -30,12 +30,12 @@ public class LostHeart : MonoBehaviour
             PlayerPrefs.SetInt("Levels", 1);
             GameSetting.Num_Levels = 1;
             // Waits 3 s for the loading animation, then loads scene 2.
-            loadingDay(transform.root, 3, 2);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
         }
         else
         {
             GameSetting.Num_Levels = PlayerPrefs.GetInt("Levels");
-            loadingDay(transform.root, 3, 2);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
         }
         SoundManager.instance.SoundButtonClick();
         if (AudioListener.volume == 0)
@@ -109,11 +109,11 @@ public class LostHeart : MonoBehaviour
 
         StartCoroutine(LoadNewScene(timeAnimation, nextScene));
 
-        GameObject thisTransform = Instantiate(Resources.Load("Loading")) as GameObject;
-        thisTransform.transform.SetParent(transform);
-        thisTransform.transform.localPosition = Vector3.zero;
-        thisTransform.transform.localScale = Vector3.one;
-        thisTransform.transform.FindChild("Animlogo").GetComponent<LoadingAnimation>().Animation();
+        GameObject aniLoading = Instantiate(Resources.Load("Loading")) as GameObject;
+        aniLoading.transform.SetParent(transform);
+        aniLoading.transform.localPosition = Vector3.zero;
+        aniLoading.transform.localScale = Vector3.one;
+        aniLoading.transform.FindChild("Animlogo").GetComponent<LoadingAnimation>().Animation();
     }
 
     public void gemPopupShow()
