@@ -161,7 +161,7 @@ public class GameManage : MonoBehaviour
             clone.SetActive(true);
             // Loads scene index 2 after 3 seconds; LoadNewScene waits in scaled time, so it stalls
             // if timeScale is 0.
-            loadingDay(this.transform.root, 3, GameConstan.id_scene_map);
+            loadingDay(this.transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
             ShowAdsLoading();
         }
     }

@@ -229,11 +229,11 @@ public class LevelScreen : MonoBehaviour {
         // restaurant split used for the upgrade keys.
         if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_gameplay);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_gameplay);
         }
         else
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_gameplay_1);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_gameplay_1);
         }
 		// Each wave entry is checked on its own because any of them can be destroyed or
 		// unassigned. The array itself must hold at least three entries.
@@ -251,11 +251,11 @@ public class LevelScreen : MonoBehaviour {
         // Scene 4 is the upgrade screen for restaurant 1 and scene 5 for restaurant 2.
         if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade);
         }
         else
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade_1);
         }
 
 		SoundManager.instance.SoundButtonClick();

@@ -168,11 +168,11 @@ public class LoadData : MonoBehaviour
     {
         if (GameSetting.Num_Levels < GameConstan.levelRestaurant2)
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade);
         }
         else
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade_1);
         }
         SoundManager.instance.SoundButtonClick();
     }
@@ -180,7 +180,7 @@ public class LoadData : MonoBehaviour
     public void ScreenUpgrade1()
     {
         
-        loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
+        loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade_1);
         SoundManager.instance.SoundButtonClick();
     }
  

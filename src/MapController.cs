@@ -90,7 +90,7 @@ public class MapController : MonoBehaviour
         {
             // Waits 3 seconds for the loading animation before loading build index 4; index 5 is
             // used for the second restaurant.
-            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade);
         }
         SoundManager.instance.SoundButtonClick();
     }
@@ -98,7 +98,7 @@ public class MapController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("TutorialRes2Day1"))
         {
-            loadingDay(transform.root, 3, GameConstan.id_scene_upgrade_1);
+            loadingDay(transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_upgrade_1);
         }
         SoundManager.instance.SoundButtonClick();
     }

@@ -99,10 +99,10 @@ public class SetData : MonoBehaviour
 		if(!PlayerPrefs.HasKey("Levels")){
 			PlayerPrefs.SetInt("Levels",1);
 			GameSetting.Num_Levels = 1;
-			loadingDay(Canvas.transform, 3, GameConstan.id_scene_map);
+			loadingDay(Canvas.transform, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
 		}else{
 			GameSetting.Num_Levels = PlayerPrefs.GetInt("Levels");
-			loadingDay(Canvas.transform, 3, GameConstan.id_scene_map);
+			loadingDay(Canvas.transform, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
 		}
 	}
 	

@@ -20,7 +20,7 @@ public class UpgradeManage : MonoBehaviour {
 	public void BackMap () {
 		SoundManager.instance.SoundButtonClick ();
 		LoadData.fromUgrade = true;
-		loadingDay (transform.root, 3, GameConstan.id_scene_map);
+		loadingDay (transform.root, GameConstan.time_run_animation_loading, GameConstan.id_scene_map);
 	}
 
 	IEnumerator LoadNewScene (int time, int idScene) {
