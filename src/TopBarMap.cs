@@ -201,9 +201,9 @@ public class TopBarMap : MonoBehaviour {
 			// After expiry the three keys are removed so this block stops running and the button
 			// comes back.
 			if(timeLeft <= 0) {
-				DeleTeFileSave("show ads VideoEarn1Gem");
-				DeleTeFileSave("startVideoEarn1Gem");
-				DeleTeFileSave("reactivatestartVideoEarn1Gem");
+				DeleteKey("show ads VideoEarn1Gem");
+				DeleteKey("startVideoEarn1Gem");
+				DeleteKey("reactivatestartVideoEarn1Gem");
 				
 				GameConstan.watchAds = false;
 				
@@ -282,7 +282,7 @@ public class TopBarMap : MonoBehaviour {
 		PlayerPrefs.SetString(key, DoubleToString(value));
 	}
 	
-	public static void DeleTeFileSave(string key) {
+	public static void DeleteKey(string key) {
 		PlayerPrefs.DeleteKey(key);	
 	}
 	

@@ -150,7 +150,7 @@ public class WatchAd : MonoBehaviour {
 	{
 		PlayerPrefs.SetString(key, DoubleToString(value) );
 	}
-	public static void DeleTeFileSave(string key)
+	public static void DeleteKey(string key)
 	{
 		PlayerPrefs.DeleteKey (key);
 	}
