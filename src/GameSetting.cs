@@ -75,7 +75,7 @@ public class GameSetting : MonoBehaviour {
 
 	public static int FriedUp, MachineUp, LettuceUp, CheeseUp, SodaUp, CokeUp, ChetkupUp, TomatoUp, SausageUp, MeatUp, HotdogUp, BurgerUp;
 
-	public static bool unlock_aLl_level;
+	public static bool unlock_all_level;
 
 	public static int PriceMeat, PriceSausage, PriceHotdog, PriceBurger, PriceTomato, PriceLettuce, PriceChesse, PriceKetchup, PriceSoda, PricePotato;
 	public static int PriceBurrito, PriceTaco, PriceCheese, PriceMeat2, PriceGuacaole, PriceChilli, PriceYorgurt, PriceSalad, PriceSoda2, PriceNacho, PriceSaldTaco;

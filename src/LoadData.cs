@@ -55,7 +55,7 @@ public class LoadData : MonoBehaviour
             int value = 0;
             // Level i+1 is unlocked when it is no higher than the highest level saved in Levels
             // (default 1).
-            if (i + 1 > PlayerPrefsX.GetInt("Levels", 1) && !GameSetting.unlock_aLl_level)
+            if (i + 1 > PlayerPrefsX.GetInt("Levels", 1) && !GameSetting.unlock_all_level)
             {
                 value = 0;
             }

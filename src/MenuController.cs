@@ -215,10 +215,10 @@ public class MenuController : MonoBehaviour {
 		if (statusBtnUnlockAllLevel) 
 		{
 			nameBtnUnlockAll.text="Unlock All Level";
-			GameSetting.unlock_aLl_level = false;
+			GameSetting.unlock_all_level = false;
 		} else {
 			nameBtnUnlockAll.text="Close All Level";
-			GameSetting.unlock_aLl_level = true;
+			GameSetting.unlock_all_level = true;
 		}
 	}
 	public void cancelButton()
