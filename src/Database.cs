@@ -144,25 +144,25 @@ public class Database : MonoBehaviour {
 		case "SERVE":
 			// The new total is a cached base from GameConstan plus num. An unknown content string
 			// leaves it at 0, which then writes 0.
-			numberResult =  GameConstan._numberResultUpdate1 + num;
+			numberResult =  GameConstan._numberResultServe + num;
 			break;
 		case "DRINK":
-			numberResult =  GameConstan._numberResultUpdate2 + num;
+			numberResult =  GameConstan._numberResultDrink + num;
 			break;
 		case "SANDWICH":
-			numberResult =  GameConstan._numberResultUpdate3 + num;
+			numberResult =  GameConstan._numberResultSandwich + num;
 			break;
 		case "COINS":
-			numberResult =  GameConstan._numberResultUpdate4 + num;
+			numberResult =  GameConstan._numberResultCoins + num;
 			break;
 		case "TIPS":
-			numberResult =  GameConstan._numberResultUpdate5 + num;
+			numberResult =  GameConstan._numberResultTips + num;
 			break;
 		case "LOSE":
-			numberResult =  GameConstan._numberResultUpdate6 + num;
+			numberResult =  GameConstan._numberResultLose + num;
 			break;
 		case "THROW":
-			numberResult =  GameConstan._numberResultUpdate7 + num;
+			numberResult =  GameConstan._numberResultThrow + num;
 			break;
 		}
 		string query = " UPDATE MISSION SET CUR_RESULT = " + (numberResult) + " WHERE CONTENT LIKE @content";

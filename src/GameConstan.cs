@@ -47,13 +47,13 @@ public class GameConstan  {
 	
 	public const float timeGoldPopUp = 5f;
 
-	public static int _numberResultUpdate1 = 0;
-	public static int _numberResultUpdate2 = 0;
-	public static int _numberResultUpdate3 = 0;
-	public static int _numberResultUpdate4 = 0;
-	public static int _numberResultUpdate5 = 0;
-	public static int _numberResultUpdate6 = 0;
-	public static int _numberResultUpdate7 = 0;
+	public static int _numberResultServe = 0;
+	public static int _numberResultDrink = 0;
+	public static int _numberResultSandwich = 0;
+	public static int _numberResultCoins = 0;
+	public static int _numberResultTips = 0;
+	public static int _numberResultLose = 0;
+	public static int _numberResultThrow = 0;
 
 
 	public static bool gemChoose = false;
