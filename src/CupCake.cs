@@ -28,8 +28,7 @@ public class CupCake : MonoBehaviour, IPointerClickHandler
                 int index = 0;
                 for (int i = 0; i < target.Length; i++)
                 {
-                    // Picks the largest _timeLeft; ties keep
-                    // the first one found.
+                    // Picks the largest _timeLeft; ties keep the first one found.
                     if (target[i]._timeLeft > maxTimeLeft)
                     {
                         maxTimeLeft = target[i]._timeLeft;

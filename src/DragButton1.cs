@@ -473,8 +473,8 @@ public class DragButton1 : MonoBehaviour , IPointerDownHandler,IPointerExitHandl
 		        {
 			        TutorialRes2.instance.SetStep(14);
 		        }
-		        // Only FoodID2 above 0 gates this block. Salad goes on
-		        // tacos that already have meat (state 3 becomes 6, idFood 8).
+		        // Only FoodID2 above 0 gates this block. Salad goes on tacos that already have meat
+		        // (state 3 becomes 6, idFood 8).
 		        if(GameSetting.FoodID2 >0)
 		        {
 			        for(int i=0;i<GameSetting.Dish_Hotdog_Num;i++)
